@@ -1,0 +1,17 @@
+namespace WexInstaller.Core
+{
+    using MySQL.Utilities.SysUtils.Win32;
+    using System;
+
+    /// <summary>
+    /// Same shape as EventHandler, but a separate delegate type, so the two cannot be assigned to
+    /// each other.
+    /// </summary>
+    public delegate void OnChangeHandler(object sender, EventArgs e);
+
+    public delegate void ProductConfigurationUIChangeHandler(object sender, ProductConfigurationUIChangeArgs pa, bool show);
+
+    public delegate void ProductMSIActionCompleteHandler(object sender, ProductMSIActionCompletedEventArgs pe);
+
+    public delegate void ProductMSIActionProgressHandler(object sender, ProductMSIActionProgressEventArgs pe);
+}

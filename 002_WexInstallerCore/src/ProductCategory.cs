@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using System.Xml;
+using System.Xml.Serialization;
+
+namespace WexInstaller.Core
+{
+	public class SetupType
+	{
+		[XmlAttribute("flag")]
+		public int      Flag;
+
+		[XmlAttribute("name")]
+		public string   Name;
+
+		[XmlAttribute("short-description")]
+		public string   ShortDescription;
+
+		[XmlAttribute("long-description")]
+		public string   LongDescription;
+
+		public bool IsFull
+		{
+			get { return (Flag == 0x40); }
+		}
+
+		public bool IsCustom
+		{
+			get { return (Flag == 0x80); }
+		}
+
+		public bool Includes(CatalogProduct product)
+		{
+			return (IsFull || (product.SetupTypeFlag & Flag) != 0);
+		}
+	}
+
+	public class ProductCategory : ProductElement
+	{
+		[ XmlIgnore   ]
+		public ProductCategoryType     Type { get; set; }
+
+		[ XmlElement("Product") ]
+		public List<Product>           Products { get; set; }
+
+		public long GetInstallationSizeEstimate()
+		{
+			long size = 0;
+
+			foreach (Product product in Products)
+			{
+				size += product.GetInstallationSizeEstimate();
+			}
+
+			return size;
+		}
+
+		public int MakeChanges()
+		{
+			int installed = 0;
+
+			foreach (Product product in Products)
+			{
+				product.MakeChanges();
+
+				if (product.Installed == true)
+				{
+					installed++;
+				}
+			}
+
+			return installed;
+		}
+	}
+}
