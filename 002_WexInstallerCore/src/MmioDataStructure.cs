@@ -1,6 +1,5 @@
 namespace WexInstaller.Core
 {
-    using MySQL.Utilities.SysUtils.Win32;
     using System.Runtime.InteropServices;
 
     /// <summary>

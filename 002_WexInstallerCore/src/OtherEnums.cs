@@ -102,4 +102,79 @@ namespace WexInstaller.Core
         Custom = 0x80,
         Full = 0x40
     }
+
+    public enum CatalogArchitecture
+    {
+        Unknown = 0,
+        X86,
+        X64,
+        Any,
+        Mixed
+    }
+
+    /// <summary>
+    /// Where two names stand for one meaning, the second is an alias of the first.
+    /// </summary>
+    public enum ProductState
+    {
+        Unknown = 0,
+        Absent = Unknown,
+        NotInstalled,
+        NeedsInstall,
+        Downloaded,
+        DownloadError,
+        DownloadWarning,
+        NeedsUpgrade,
+        Conflict,
+        Installed,
+        Upgraded,
+        Upgrading = Upgraded,
+        Updated = Upgraded,
+        NewerInstalled,
+        VersionNewer = NewerInstalled,
+        InstalledToLatest = NewerInstalled,
+        Configured,
+        Removed,
+        PendingReboot,
+        InstallRequestSuccessRequired,
+        Error
+    }
+
+    public enum InstallAction
+    {
+        Installing,
+        Changing,
+        Removing
+    }
+
+    public enum ChainedInstallerAction
+    {
+        ProgressSetRange,
+        ProgressSetPosition,
+        StartInstallation,
+        InstallingTo,
+        ExecutingCommand,
+        ConfigurationStarting,
+        ConfiguringProduct,
+        FinishingInstall,
+        FinishingConfiguration,
+        EndInstallation
+    }
+
+    public enum ConfigState
+    {
+        Uninitialized,
+        Working,
+        Finalized,
+        Error,
+        ConfigurationUnnecessary
+    }
+
+    public enum ConfigurationEventType
+    {
+        Info,
+        Warning,
+        Failed,
+        EndWork
+    }
 }

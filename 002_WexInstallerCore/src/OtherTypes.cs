@@ -1,6 +1,5 @@
 namespace WexInstaller.Core
 {
-    using MySQL.Utilities.SysUtils.Win32;
     using System;
 
     /// <summary>
@@ -14,4 +13,12 @@ namespace WexInstaller.Core
     public delegate void ProductMSIActionCompleteHandler(object sender, ProductMSIActionCompletedEventArgs pe);
 
     public delegate void ProductMSIActionProgressHandler(object sender, ProductMSIActionProgressEventArgs pe);
+
+    public delegate void ChainedInstallerUpdateEventHandler(object sender, ChainedInstallerEventArgs e);
+
+    public delegate void ConfigurationEventHandler(object sender, ConfigurationEventArgs e);
+
+    public delegate void DownloadManifestCompleteHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
+
+    public delegate void DownloadManifestProgressHandler(object sender, System.Net.DownloadProgressChangedEventArgs e);
 }

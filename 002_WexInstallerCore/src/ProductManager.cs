@@ -338,7 +338,7 @@ namespace WexInstaller.Core
 
 			switch (requirementType) {
 				case RequirementType.MinExcel2007:
-					pendingManualInstall = (Utilities.IsExcelInstalled() < ExcelVersion.Excel2007);
+					pendingManualInstall = (Utilities.IsExcelInstalled() < Utilities.ExcelVersions.Office2007);
 					break;
 				case RequirementType.Python27:
 					pendingManualInstall = Utilities.IsPythonInstalled("2.7") == false;

@@ -331,7 +331,7 @@ namespace WexInstaller.Core
       var regKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\VSTO Runtime Setup\v4R");
       // On a 64-bit OS the key may exist only in the 32-bit registry view, so that view is tried
       // when the default lookup finds nothing.
-      if (regKey == null && WexInstaller.MySQL.Utilities.SysUtils.Win32.Is64BitOS())
+      if (regKey == null && MySQL.Utilities.SysUtils.Win32.Is64BitOS())
       {
         RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);
         regKey = baseKey.OpenSubKey(@"SOFTWARE\Microsoft\VSTO Runtime Setup\v4R");
@@ -347,7 +347,7 @@ namespace WexInstaller.Core
       bool isInstalled = false;
       string keyPath = string.Format(@"SOFTWARE\Python\PythonCore\{0}\InstallPath", version);
       isInstalled = (Registry.LocalMachine.OpenSubKey(keyPath) != null) ? true : false;
-      if (!isInstalled && WexInstaller.MySQL.Utilities.SysUtils.Win32.Is64BitOS())
+      if (!isInstalled && MySQL.Utilities.SysUtils.Win32.Is64BitOS())
       {
         RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);
         isInstalled = (baseKey.OpenSubKey(keyPath) != null) ? true : false;
@@ -361,7 +361,7 @@ namespace WexInstaller.Core
       bool isInstalled = false;
       string regPath = string.Format(@"SOFTWARE\Microsoft\VisualStudio\{0}\Setup\VS", version);
       var regKey = Registry.LocalMachine.OpenSubKey(regPath);
-      if (regKey == null && WexInstaller.MySQL.Utilities.SysUtils.Win32.Is64BitOS())
+      if (regKey == null && MySQL.Utilities.SysUtils.Win32.Is64BitOS())
       {
         RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);
         regKey = baseKey.OpenSubKey(regPath);

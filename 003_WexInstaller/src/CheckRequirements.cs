@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using WexInstaller.Properties;
 using WexInstaller.Core;
 using System.Net;
-using Action = WexInstaller.Core.Action;
+using Action = System.Action;
 
 namespace WexInstaller
 {
@@ -98,7 +98,7 @@ namespace WexInstaller
                 ///////////////////////////////////////////
                 hasRequirements = true;
 
-                if (requirement.Type == RequirementType.DotNet35)
+                if (requirement.Type == RequirementType.DotNetFramework40Client)
                 {
                   requirementMet = Utilities.GetDotNet4ClientVersion().Major < 4;
                   if (requirementMet)
@@ -106,11 +106,11 @@ namespace WexInstaller
                     requirementMet = Utilities.GetDotNet4FullVersion().Major < 4;
                   }
                 }
-                else if (requirement.Type == RequirementType.DotNet4)
+                else if (requirement.Type == RequirementType.DotNetFramework40Full)
                 {
                   requirementMet = Utilities.GetDotNet4FullVersion().Major < 4;
                 }
-                else if (requirement.Type == RequirementType.VCRuntimeSP1)
+                else if (requirement.Type == RequirementType.VCRuntime100)
                 {
                   requirementMet = !Utilities.IsVCRuntimeInstalled(10, package.Architecture);
                 }
@@ -122,9 +122,9 @@ namespace WexInstaller
                     requirement.Location = requirement.Location.Replace("_x86", "_x64");
                   }
                 }
-                else if (requirement.Type == RequirementType.MSExcel2007)
+                else if (requirement.Type == RequirementType.MinExcel2007)
                 {
-                  requirementMet = Utilities.IsExcelInstalled() < OfficeVersion.Excel2007;
+                  requirementMet = Utilities.IsExcelInstalled() < Utilities.ExcelVersions.Office2007;
                 }
                 else if (requirement.Type == RequirementType.Python27)
                 {
@@ -138,7 +138,7 @@ namespace WexInstaller
                 {
                   requirementMet = !Utilities.IsPythonInstalled("3.3");
                 }
-                else if (requirement.Type == RequirementType.VisualStudio)
+                else if (requirement.Type == RequirementType.VisualStudio_9_10_11)
                 {
                   requirementMet = !Utilities.IsVisualStudioInstalled();
                 }

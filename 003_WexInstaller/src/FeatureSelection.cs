@@ -193,10 +193,10 @@ namespace WexInstaller
       switch (architectureCombobox.SelectedIndex)
       {
         case 0:
-          architecture = CatalogArchitecture.x86;
+          architecture = CatalogArchitecture.X86;
           break;
         case 1:
-          architecture = CatalogArchitecture.x64;
+          architecture = CatalogArchitecture.X64;
           break;
         default:
           architecture = CatalogArchitecture.Any;

@@ -138,7 +138,7 @@ namespace WexInstaller.Controls
       ProductCategory cat = SelectedObject as ProductCategory;
       if (cat == null) return;
       // An AnyCPU tree can list both architectures, so titles then include the architecture.
-      bool allowX64 = FeatureTree.Architecture == CatalogArchitecture.AnyCPU;
+      bool allowX64 = FeatureTree.Architecture == CatalogArchitecture.Any;
       List<Product> products = GetProducts(cat);
       
       foreach (Product p in products)
@@ -151,18 +151,18 @@ namespace WexInstaller.Controls
     public List<Product> GetProducts(ProductCategory category)
     {
       List<Product> products = new List<Product>();
-      bool allowX64 = FeatureTree.Architecture == CatalogArchitecture.AnyCPU;
+      bool allowX64 = FeatureTree.Architecture == CatalogArchitecture.Any;
       PackageArchitecture cat;
       switch (FeatureTree.Architecture)
       {
-        case CatalogArchitecture.x86:
-          cat = PackageArchitecture.x86;
+        case CatalogArchitecture.X86:
+          cat = PackageArchitecture.X86;
           break;
-        case CatalogArchitecture.x64:
-          cat = PackageArchitecture.x64;
+        case CatalogArchitecture.X64:
+          cat = PackageArchitecture.X64;
           break;
         default:
-          cat = PackageArchitecture.AnyCPU;
+          cat = PackageArchitecture.Any;
           break;
       }
 
@@ -175,7 +175,7 @@ namespace WexInstaller.Controls
         foreach (Product p in category.Products)
         {
           // AnyCPU products pass any architecture filter.
-          bool filterNotNeeded = allowX64 || p.Architecture == PackageArchitecture.AnyCPU;
+          bool filterNotNeeded = allowX64 || p.Architecture == PackageArchitecture.Any;
           if (filterNotNeeded || p.Architecture == cat)
           {
             if (ListAllItems || p.Installed)
@@ -193,7 +193,7 @@ namespace WexInstaller.Controls
       {
 
         List<ProductCatalog> cats = new List<ProductCatalog>();
-        bool is64 = cat == PackageArchitecture.x64;
+        bool is64 = cat == PackageArchitecture.X64;
         foreach (ProductCatalog category2 in ProductManager.Catalogs)
         {
           // Catalog must be set in this mode. Names compare case-insensitively, so every

@@ -71,7 +71,7 @@ namespace WexInstaller.Controls
 
     public void AddProduct(Product product, TreeNode parentNode)
     {
-      bool showExtraInfo = Architecture == CatalogArchitecture.X86_64;
+      bool showExtraInfo = Architecture == CatalogArchitecture.Any;
       string text = showExtraInfo ? product.TitleWithVersionAndArchitecture : product.TitleWithVersion;
       TreeNode node = new TreeNode(text);
       node.ToolTipText = product.Description;
