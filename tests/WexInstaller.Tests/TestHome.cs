@@ -20,6 +20,12 @@ namespace WexInstaller.Tests
       Environment.SetEnvironmentVariable("WEXINSTALLER_HOME", home);
       Environment.SetEnvironmentVariable("WEXMSI_REGISTRY", Path.Combine(home, "msi-registry"));
       InstallerConfiguration.Load();
+      InstallerConfiguration.MSILaunched = false;
+
+      // A fresh start of the program: the product manager's flags begin unset.
+      foreach (string flag in new[] { "ProductsInstalled", "ProductsUpgrade", "CatalogProductsInstalled", "CatalogProductsUpgrade" })
+        typeof(ProductManager).GetProperty(flag).SetValue(null, false);
+      ProductManager.ProductsNeedConversion.Clear();
       return home;
     }
   }

@@ -1,0 +1,106 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+
+namespace WexInstaller.Tests
+{
+  /// <summary>
+  /// Builds real packages from Data/product.wxs with wixl, and serves a folder over HTTP on
+  /// 127.0.0.1.
+  /// </summary>
+  public sealed class TestPackages : IDisposable
+  {
+    public const string UpgradeCode = "{5B0C6A11-7E2A-4C3B-9E6B-0F1A2B3C4D99}";
+    private readonly HttpListener listener = new HttpListener();
+
+    public TestPackages()
+    {
+      Folder = Path.Combine(Path.GetTempPath(), "wex-tests", Guid.NewGuid().ToString("N"), "served");
+      Directory.CreateDirectory(Folder);
+      TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+      probe.Start();
+      int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+      probe.Stop();
+      Url = string.Format("http://127.0.0.1:{0}/", port);
+      listener.Prefixes.Add(Url);
+      listener.Start();
+      new Thread(Serve) { IsBackground = true }.Start();
+    }
+
+    public string Folder { get; private set; }
+    public string Url { get; private set; }
+
+    /// <summary>
+    /// Builds the package of product "TestServer" at version, named like the manifest's file.
+    /// </summary>
+    public string Build(string version, string productCodeSuffix)
+    {
+      string file = Path.Combine(Folder, "testserver-" + version + ".msi");
+      string wxs = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "product.wxs");
+      string args = string.Format("-D ProductCode={{11111111-2222-3333-4444-{0}}} -D Name=TestServer -D Version={1} -D UpgradeCode={2} -o \"{3}\" \"{4}\"",
+        productCodeSuffix, version, UpgradeCode, file, wxs);
+      using (Process wixl = Process.Start(new ProcessStartInfo("wixl", args) { UseShellExecute = false }))
+      {
+        wixl.WaitForExit();
+        if (wixl.ExitCode != 0)
+          throw new InvalidOperationException("wixl failed for " + file);
+      }
+      return file;
+    }
+
+    /// <summary>
+    /// A products manifest with one catalog and the server product TestServer at version.
+    /// </summary>
+    public string Manifest(string version, int manifestVersion)
+    {
+      return string.Format(
+        "<ProductManifest version='{0}' format='1'><ProductCatalogs><ProductCatalog id='test' name='test' commercial='false'>" +
+        "<SetupTypes><SetupType flag='1' name='Developer Default' /><SetupType flag='128' name='Custom' /></SetupTypes>" +
+        "<CatalogProducts><CatalogProduct productId='testserver' setupTypeFlags='1' /></CatalogProducts></ProductCatalog></ProductCatalogs>" +
+        "<ProductCategories><ProductCategory name='Server'><Product name='testserver' title='Test Server' version='{1}' upgradeId='{2}' urlBase='{3}' registryKey='SOFTWARE\\Wex\\TestServer'>" +
+        "<Package file='testserver-{1}.msi' thisVersion='{1}' architecture='X64'>" +
+        "<Feature id='Server' name='Server' title='Server' hasComponents='1' default='true' size='1000'><Feature id='Client' name='Client' title='Client' hasComponents='1' default='true' size='100' /></Feature>" +
+        "<Feature id='DevHeaders' name='DevHeaders' title='Headers' hasComponents='1' default='false' size='10' />" +
+        "</Package></Product></ProductCategory></ProductCategories></ProductManifest>",
+        manifestVersion, version, UpgradeCode, Url);
+    }
+
+    private void Serve()
+    {
+      while (listener.IsListening)
+      {
+        HttpListenerContext context;
+        try
+        {
+          context = listener.GetContext();
+        }
+        catch (HttpListenerException)
+        {
+          return;
+        }
+        catch (ObjectDisposedException)
+        {
+          return;
+        }
+        string file = Path.Combine(Folder, Path.GetFileName(context.Request.Url.AbsolutePath));
+        if (File.Exists(file))
+        {
+          byte[] content = File.ReadAllBytes(file);
+          context.Response.ContentLength64 = content.Length;
+          context.Response.OutputStream.Write(content, 0, content.Length);
+        }
+        else
+          context.Response.StatusCode = 404;
+        context.Response.Close();
+      }
+    }
+
+    public void Dispose()
+    {
+      listener.Close();
+    }
+  }
+}
