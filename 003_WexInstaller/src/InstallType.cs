@@ -249,10 +249,10 @@ namespace WexInstaller
       try
       {
         pathIsValid = Directory.Exists(installationPath);
-        // Requires a drive-letter path such as "C:\x". A rooted path without one, like "\x" or a
-        // UNC path, fails. A lone "\" makes the index throw, which the catch turns into a blocked
-        // Next.
-        pathIsFullyQualified = Path.IsPathRooted(installationPath) && installationPath[1] == ':';
+        // Requires a drive-letter path such as "C:\x" where paths have drive letters. A rooted path
+        // without one, like "\x" or a UNC path, fails there. A lone "\" makes the index throw, which
+        // the catch turns into a blocked Next.
+        pathIsFullyQualified = Path.IsPathRooted(installationPath) && (installationPath[1] == ':' || Path.VolumeSeparatorChar == Path.DirectorySeparatorChar);
         nextOk = pathIsFullyQualified;
         if (dataPathVisible)
         {
