@@ -23,6 +23,7 @@ namespace WexInstaller.Core
     private ChainedInstaller installer;
     private bool cancelled;
     private string installedVersion;
+    private Dictionary<string, string> installedValues = new Dictionary<string, string>();
 
     public event DownloadProgressChangedEventHandler DownloadProductProgressChanged;
     public event AsyncCompletedEventHandler DownloadProductCompleted;
@@ -206,20 +207,35 @@ namespace WexInstaller.Core
 
     /// <summary>
     /// Reads a value that the installed product registered: its install folder from Windows
-    /// Installer, other values from the product's registry key.
+    /// Installer, other values from the product's registry key. Once the product is removed, the
+    /// values it had are still answered.
     /// </summary>
     public string GetInstalledProductRegistryKey(string valueName)
+    {
+      string value = null;
+      if (!string.IsNullOrEmpty(RegistryKey))
+      {
+        using (RegistryKey key = Registry.LocalMachine.OpenSubKey(RegistryKey))
+          value = (key == null) ? null : key.GetValue(valueName) as string;
+      }
+      if (value == null && valueName == "InstallLocation")
+        value = GetProductInfo("InstallLocation");
+      if (value == null)
+        installedValues.TryGetValue(valueName, out value);
+      return value;
+    }
+
+    private void RememberInstalledValues()
     {
       if (!string.IsNullOrEmpty(RegistryKey))
       {
         using (RegistryKey key = Registry.LocalMachine.OpenSubKey(RegistryKey))
         {
-          string value = (key == null) ? null : key.GetValue(valueName) as string;
-          if (value != null)
-            return value;
+          foreach (string name in (key == null) ? new string[0] : key.GetValueNames())
+            installedValues[name] = key.GetValue(name) as string;
         }
       }
-      return valueName == "InstallLocation" ? GetProductInfo("InstallLocation") : null;
+      installedValues["InstallLocation"] = GetProductInfo("InstallLocation");
     }
 
     /// <summary>
@@ -240,6 +256,8 @@ namespace WexInstaller.Core
       }
       if (resetProposal)
         ProposedInstalled = Installed;
+      if (Installed)
+        RememberInstalledValues();
       if (Installed && InstallationPath == null)
         InstallationPath = GetProductInfo("InstallLocation");
 

@@ -143,7 +143,7 @@ namespace WexInstaller.Tests
       Assert.Equal(ProductState.Removed, product.CurrentState);
       Assert.False(product.Installed);
       Assert.Equal(InstallState.Unknown, MsiInterop.MsiQueryProductState(code));
-      Assert.Null(product.GetInstalledProductRegistryKey("Location"));
+      Assert.EndsWith("/", product.GetInstalledProductRegistryKey("Location"));
     }
 
     [Fact]
