@@ -475,7 +475,9 @@ namespace WexInstaller
         backgroundWorker = null;
 
         ListViewItem entry = requirementsList.Items[currentIndex];
-        MySQL.Utilities.SysUtils.Win32.HRESULT result = MySQL.Utilities.SysUtils.Win32.HRESULT.S_OK;
+        MySQL.Utilities.SysUtils.Win32.HRESULT result = (e.Error != null) ? MySQL.Utilities.SysUtils.Win32.HRESULT.E_FAIL
+          : !(e.Result is MSIEnumError) ? (MySQL.Utilities.SysUtils.Win32.HRESULT)e.Result
+          : ((MSIEnumError)e.Result == MSIEnumError.Success || (MSIEnumError)e.Result == MSIEnumError.SuccessRebootRequired) ? MySQL.Utilities.SysUtils.Win32.HRESULT.S_OK : MySQL.Utilities.SysUtils.Win32.HRESULT.E_FAIL;
         if (result == MySQL.Utilities.SysUtils.Win32.HRESULT.S_OK)
         {
           Logger.LogInformation("Installation completed.");

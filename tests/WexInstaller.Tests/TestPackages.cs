@@ -38,10 +38,15 @@ namespace WexInstaller.Tests
     /// </summary>
     public string Build(string version, string productCodeSuffix)
     {
-      string file = Path.Combine(Folder, "testserver-" + version + ".msi");
+      return Build("TestServer", version, productCodeSuffix, UpgradeCode);
+    }
+
+    public string Build(string name, string version, string productCodeSuffix, string upgradeCode)
+    {
+      string file = Path.Combine(Folder, name.ToLowerInvariant() + "-" + version + ".msi");
       string wxs = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "product.wxs");
-      string args = string.Format("-D ProductCode={{11111111-2222-3333-4444-{0}}} -D Name=TestServer -D Version={1} -D UpgradeCode={2} -o \"{3}\" \"{4}\"",
-        productCodeSuffix, version, UpgradeCode, file, wxs);
+      string args = string.Format("-D ProductCode={{11111111-2222-3333-4444-{0}}} -D Name={5} -D Version={1} -D UpgradeCode={2} -o \"{3}\" \"{4}\"",
+        productCodeSuffix, version, upgradeCode, file, wxs, name);
       using (Process wixl = Process.Start(new ProcessStartInfo("wixl", args) { UseShellExecute = false }))
       {
         wixl.WaitForExit();
@@ -54,18 +59,18 @@ namespace WexInstaller.Tests
     /// <summary>
     /// A products manifest with one catalog and the server product TestServer at version.
     /// </summary>
-    public string Manifest(string version, int manifestVersion)
+    public string Manifest(string version, int manifestVersion, string requirement = "")
     {
       return string.Format(
         "<ProductManifest version='{0}' format='1'><ProductCatalogs><ProductCatalog id='test' name='test' commercial='false'>" +
         "<SetupTypes><SetupType flag='1' name='Developer Default' /><SetupType flag='128' name='Custom' /></SetupTypes>" +
         "<CatalogProducts><CatalogProduct productId='testserver' setupTypeFlags='1' /></CatalogProducts></ProductCatalog></ProductCatalogs>" +
         "<ProductCategories><ProductCategory name='Server'><Product name='testserver' title='Test Server' version='{1}' upgradeId='{2}' urlBase='{3}' registryKey='SOFTWARE\\Wex\\TestServer'>" +
-        "<Package file='testserver-{1}.msi' thisVersion='{1}' architecture='X64'>" +
+        "<Package file='testserver-{1}.msi' thisVersion='{1}' architecture='X64'>{4}" +
         "<Feature id='Server' name='Server' title='Server' hasComponents='1' default='true' size='1000'><Feature id='Client' name='Client' title='Client' hasComponents='1' default='true' size='100' /></Feature>" +
         "<Feature id='DevHeaders' name='DevHeaders' title='Headers' hasComponents='1' default='false' size='10' />" +
         "</Package></Product></ProductCategory></ProductCategories></ProductManifest>",
-        manifestVersion, version, UpgradeCode, Url);
+        manifestVersion, version, UpgradeCode, Url, requirement);
     }
 
     private void Serve()

@@ -1,0 +1,76 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace WexInstaller.Tests
+{
+  /// <summary>
+  /// Drives a wizard of the main window as its user would: sets the page's controls and presses
+  /// its Next button, letting the window handle its messages meanwhile.
+  /// </summary>
+  public sealed class WizardDriver
+  {
+    private readonly Control wizard;
+
+    public WizardDriver(MainForm form)
+    {
+      Form = form;
+      wizard = form.Controls.Cast<Control>().Single();
+      NextButton = (Button)wizard.Controls.Find("Next", true).Single();
+    }
+
+    public MainForm Form { get; private set; }
+    public Button NextButton { get; private set; }
+
+    public InstallerPanel Panel
+    {
+      get
+      {
+        InstallWizardControl install = wizard as InstallWizardControl;
+        return install != null ? install.CurrentPanel : ((TabControl)wizard.Controls.Find("wizardPages", true).Single()).SelectedTab.Controls[0] as InstallerPanel;
+      }
+    }
+
+    public T Find<T>(string name) where T : Control
+    {
+      return (T)Panel.Controls.Find(name, true).Single();
+    }
+
+    /// <summary>
+    /// Handles the window's messages until the condition holds.
+    /// </summary>
+    public static void Until(Func<bool> condition)
+    {
+      Stopwatch watch = Stopwatch.StartNew();
+      while (!condition())
+      {
+        Assert.True(watch.ElapsedMilliseconds < 60000, "The wizard did not get there in time.");
+        Application.DoEvents();
+        Thread.Sleep(10);
+      }
+    }
+
+    /// <summary>
+    /// Presses Next once it is enabled.
+    /// </summary>
+    public void Next()
+    {
+      Until(() => NextButton.Enabled);
+      NextButton.PerformClick();
+      Application.DoEvents();
+    }
+
+    /// <summary>
+    /// Presses Next until the wizard shows a page of type T.
+    /// </summary>
+    public T NextTo<T>() where T : InstallerPanel
+    {
+      Next();
+      Until(() => Panel is T);
+      return (T)Panel;
+    }
+  }
+}
