@@ -45,10 +45,10 @@ namespace WexInstaller.Tests
         wizard.NextTo<InstallProgress>();
         wizard.Next();
         Product server = ProductManager.GetProductById("testserver");
-        WizardDriver.Until(() => server.CurrentState == ProductState.Installed);
+        WizardDriver.Until(() => server.CurrentState == ProductState.Installed, () => server.CurrentState + " " + server.FoundLocal + " " + wizard.Panel);
         wizard.NextTo<AllConfigOverview>();
         wizard.Next();
-        WizardDriver.Until(() => server.Controller.CurrentState == ConfigState.Finalized);
+        WizardDriver.Until(() => server.Controller.CurrentState == ConfigState.Finalized, () => server.Controller.CurrentState.ToString());
         wizard.NextTo<InstallationComplete>();
         wizard.Next();
         WizardDriver.Until(() => form.IsDisposed || !form.Visible);

@@ -19,14 +19,27 @@ namespace WexInstaller.Tests
       Directory.CreateDirectory(home);
       Environment.SetEnvironmentVariable("WEXINSTALLER_HOME", home);
       Environment.SetEnvironmentVariable("WEXMSI_REGISTRY", Path.Combine(home, "msi-registry"));
+
+      // What earlier tests' packages wrote into the registry goes with their products.
+      string packagesKey = Path.Combine(Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH") ?? "/etc/mono/registry", "LocalMachine", "software", "wex");
+      if (Directory.Exists(packagesKey))
+        Directory.Delete(packagesKey, true);
+      Restart();
+      return home;
+    }
+
+    /// <summary>
+    /// A fresh start of the program over the same home folder.
+    /// </summary>
+    public static void Restart()
+    {
       InstallerConfiguration.Load();
       InstallerConfiguration.MSILaunched = false;
 
-      // A fresh start of the program: the product manager's flags begin unset.
+      // The product manager's flags begin unset.
       foreach (string flag in new[] { "ProductsInstalled", "ProductsUpgrade", "CatalogProductsInstalled", "CatalogProductsUpgrade" })
         typeof(ProductManager).GetProperty(flag).SetValue(null, false);
       ProductManager.ProductsNeedConversion.Clear();
-      return home;
     }
   }
 }

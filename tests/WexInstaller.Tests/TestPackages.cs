@@ -57,19 +57,22 @@ namespace WexInstaller.Tests
     }
 
     /// <summary>
-    /// A products manifest with one catalog and the server product TestServer at version.
+    /// A products manifest with one catalog, the server product TestServer at version, and the
+    /// connector TestConnector that no setup type but Full includes.
     /// </summary>
     public string Manifest(string version, int manifestVersion, string requirement = "")
     {
       return string.Format(
         "<ProductManifest version='{0}' format='1'><ProductCatalogs><ProductCatalog id='test' name='test' commercial='false'>" +
         "<SetupTypes><SetupType flag='1' name='Developer Default' /><SetupType flag='128' name='Custom' /></SetupTypes>" +
-        "<CatalogProducts><CatalogProduct productId='testserver' setupTypeFlags='1' /></CatalogProducts></ProductCatalog></ProductCatalogs>" +
+        "<CatalogProducts><CatalogProduct productId='testserver' setupTypeFlags='1' /><CatalogProduct productId='testconnector' setupTypeFlags='0' /></CatalogProducts></ProductCatalog></ProductCatalogs>" +
         "<ProductCategories><ProductCategory name='Server'><Product name='testserver' title='Test Server' version='{1}' upgradeId='{2}' urlBase='{3}' registryKey='SOFTWARE\\Wex\\TestServer'>" +
         "<Package file='testserver-{1}.msi' thisVersion='{1}' architecture='X64'>{4}" +
         "<Feature id='Server' name='Server' title='Server' hasComponents='1' default='true' size='1000'><Feature id='Client' name='Client' title='Client' hasComponents='1' default='true' size='100' /></Feature>" +
         "<Feature id='DevHeaders' name='DevHeaders' title='Headers' hasComponents='1' default='false' size='10' />" +
-        "</Package></Product></ProductCategory></ProductCategories></ProductManifest>",
+        "</Package></Product></ProductCategory><ProductCategory name='Connector'><Product name='testconnector' title='Test Connector' version='1.0.0' upgradeId='{{5B0C6A11-7E2A-4C3B-9E6B-0F1A2B3C4D98}}' urlBase='{3}'>" +
+        "<Package file='testconnector-1.0.0.msi' thisVersion='1.0.0' architecture='Any'><Feature id='Server' name='Driver' title='Driver' hasComponents='1' default='true' size='10' /></Package>" +
+        "</Product></ProductCategory></ProductCategories></ProductManifest>",
         manifestVersion, version, UpgradeCode, Url, requirement);
     }
 

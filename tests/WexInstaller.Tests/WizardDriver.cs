@@ -42,15 +42,20 @@ namespace WexInstaller.Tests
     /// <summary>
     /// Handles the window's messages until the condition holds.
     /// </summary>
-    public static void Until(Func<bool> condition)
+    public static void Until(Func<bool> condition, Func<string> state = null)
     {
       Stopwatch watch = Stopwatch.StartNew();
       while (!condition())
       {
-        Assert.True(watch.ElapsedMilliseconds < 60000, "The wizard did not get there in time.");
+        Assert.True(watch.ElapsedMilliseconds < 60000, "The wizard did not get there in time. " + (state == null ? string.Empty : state()));
         Application.DoEvents();
         Thread.Sleep(10);
       }
+    }
+
+    private string Describe()
+    {
+      return string.Format("On {0}, Next '{1}' enabled {2}.", Panel, NextButton.Text, NextButton.Enabled);
     }
 
     /// <summary>
@@ -58,9 +63,24 @@ namespace WexInstaller.Tests
     /// </summary>
     public void Next()
     {
-      Until(() => NextButton.Enabled);
+      Until(() => NextButton.Enabled, Describe);
       NextButton.PerformClick();
       Application.DoEvents();
+    }
+
+    /// <summary>
+    /// Answers every message box that the window shows from now on.
+    /// </summary>
+    public void Answer(DialogResult answer)
+    {
+      System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+      timer.Tick += (sender, e) =>
+      {
+        foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f != Form && f.Modal).ToList())
+          box.DialogResult = answer;
+      };
+      timer.Start();
+      Form.FormClosed += (sender, e) => timer.Dispose();
     }
 
     /// <summary>
@@ -69,7 +89,7 @@ namespace WexInstaller.Tests
     public T NextTo<T>() where T : InstallerPanel
     {
       Next();
-      Until(() => Panel is T);
+      Until(() => Panel is T, Describe);
       return (T)Panel;
     }
   }

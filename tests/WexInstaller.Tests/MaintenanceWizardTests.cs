@@ -1,0 +1,105 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using WexInstaller.Core;
+using Xunit;
+
+namespace WexInstaller.Tests
+{
+  public class MaintenanceWizardTests : IDisposable
+  {
+    private readonly TestPackages packages = new TestPackages();
+    private readonly string home = TestHome.Create();
+
+    public void Dispose()
+    {
+      packages.Dispose();
+    }
+
+    /// <summary>
+    /// Installs the server with its Server and Client features, then starts anew.
+    /// </summary>
+    private Product InstallServerAndRestart(string dataDir)
+    {
+      File.Copy(packages.Build("1.0.0", "000000000001"), InstallerConfiguration.ProductCachePath + "testserver-1.0.0.msi");
+      File.WriteAllText(InstallerConfiguration.ProductsManifest, packages.Manifest("1.0.0", 1));
+      Assert.True(ProductManager.Load(true));
+      Product server = ProductManager.GetProductById("testserver");
+      ((ServerProductConfigurationController)server.Controller).DataDir = dataDir;
+      server.ProposedInstalled = true;
+      server.GetProductFeatures()[0].ProposedInstalled = true;
+      ManualResetEvent done = new ManualResetEvent(false);
+      server.ProductMSIActionCompleted += (sender, e) => done.Set();
+      server.MakeChanges();
+      Assert.True(done.WaitOne(60000));
+      Directory.CreateDirectory(dataDir);
+      File.WriteAllText(Path.Combine(dataDir, "my.ini"), "[server]");
+
+      TestHome.Restart();
+      Assert.True(ProductManager.Load(true));
+      Assert.False(ProductManager.IsNewSetup);
+      return ProductManager.GetProductById("testserver");
+    }
+
+    [Fact]
+    public void ModifyWizardAddsAndRemovesFeatures()
+    {
+      Product server = InstallServerAndRestart(Path.Combine(home, "data"));
+
+      using (MainForm form = new MainForm(false))
+      {
+        form.Show();
+        form.DoModify();
+        WizardDriver wizard = new WizardDriver(form);
+        wizard.Find<CheckBox>("acceptLicense").Checked = true;
+        wizard.NextTo<FeatureSelection>();
+        server.GetAllProductFeatures().Single(f => f.Id == "Client").ProposedInstalled = false;
+        server.GetAllProductFeatures().Single(f => f.Id == "DevHeaders").ProposedInstalled = true;
+        wizard.NextTo<CheckRequirements>();
+        wizard.NextTo<InstallProgress>();
+        wizard.Next();
+        WizardDriver.Until(() => server.CurrentState == ProductState.Installed);
+        wizard.NextTo<AllConfigOverview>();
+        wizard.NextTo<InstallationComplete>();
+        wizard.Next();
+        WizardDriver.Until(() => form.IsDisposed || !form.Visible);
+      }
+
+      Assert.Equal(InstallState.Absent, MsiInterop.MsiQueryFeatureState(server.ProductCode, "Client"));
+      Assert.Equal(InstallState.Local, MsiInterop.MsiQueryFeatureState(server.ProductCode, "DevHeaders"));
+    }
+
+    [Fact]
+    public void RemoveWizardRemovesTheInstalledProductsAndTheirDataWhenAsked()
+    {
+      string dataDir = Path.Combine(home, "data");
+      Product server = InstallServerAndRestart(dataDir);
+      string code = server.ProductCode;
+
+      using (MainForm form = new MainForm(false))
+      {
+        form.Show();
+        form.RemoveAll();
+        WizardDriver wizard = new WizardDriver(form);
+        ListView list = wizard.Find<ListView>("productList");
+        Assert.Equal(new[] { server }, list.Items.Cast<ListViewItem>().Select(i => i.Tag).ToArray());
+
+        wizard.Answer(DialogResult.Yes);
+        wizard.Next();
+        WizardDriver.Until(() => server.CurrentState == ProductState.Removed);
+        wizard.NextTo<RemoveComplete>();
+        CheckBox removeData = wizard.Find<CheckBox>("removeData");
+        Assert.True(removeData.Visible);
+        Assert.False(wizard.Find<CheckBox>("uninstallApp").Visible);
+        removeData.Checked = true;
+        wizard.Next();
+        WizardDriver.Until(() => form.IsDisposed || !form.Visible);
+      }
+
+      Assert.Equal(InstallState.Unknown, MsiInterop.MsiQueryProductState(code));
+      Assert.False(Directory.Exists(dataDir));
+    }
+  }
+}
