@@ -30,6 +30,7 @@ namespace WexInstaller.Core
       public bool DisplayLicenseAgreement = true;
       public string ProductCode;
       public int UpdateTimeoutMilliseconds = 30000;
+      public string SupportLoginURL = "https://updates.vendor.example/Orion/Services/download";
       [XmlElement("UpdateURL")]
       public List<UpdateURL> UpdateURLs = new List<UpdateURL>();
     }
@@ -58,6 +59,7 @@ namespace WexInstaller.Core
     public static bool DisplayLicenseAgreement { get { return settings.DisplayLicenseAgreement; } }
     public static string ProductCode { get { return settings.ProductCode; } }
     public static List<UpdateURL> UpdateURLs { get { return settings.UpdateURLs; } }
+    public static string SupportLoginURL { get { return settings.SupportLoginURL; } }
     public static int UpdateTimeoutMilliseconds { get { return settings.UpdateTimeoutMilliseconds; } set { settings.UpdateTimeoutMilliseconds = value; } }
 
     public static Point Location

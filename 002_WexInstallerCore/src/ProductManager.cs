@@ -522,7 +522,7 @@ namespace WexInstaller.Core
 
 			try
 			{
-				HttpWebRequest http = (HttpWebRequest)WebRequest.Create("https://updates.vendor.example/Orion/Services/download");
+				HttpWebRequest http = (HttpWebRequest)WebRequest.Create(InstallerConfiguration.SupportLoginURL);
 				http.AllowAutoRedirect = true;
 
 				HttpWebResponse resp = (HttpWebResponse)http.GetResponse();

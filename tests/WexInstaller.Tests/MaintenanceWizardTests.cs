@@ -18,35 +18,10 @@ namespace WexInstaller.Tests
       packages.Dispose();
     }
 
-    /// <summary>
-    /// Installs the server with its Server and Client features, then starts anew.
-    /// </summary>
-    private Product InstallServerAndRestart(string dataDir)
-    {
-      File.Copy(packages.Build("1.0.0", "000000000001"), InstallerConfiguration.ProductCachePath + "testserver-1.0.0.msi");
-      File.WriteAllText(InstallerConfiguration.ProductsManifest, packages.Manifest("1.0.0", 1));
-      Assert.True(ProductManager.Load(true));
-      Product server = ProductManager.GetProductById("testserver");
-      ((ServerProductConfigurationController)server.Controller).DataDir = dataDir;
-      server.ProposedInstalled = true;
-      server.GetProductFeatures()[0].ProposedInstalled = true;
-      ManualResetEvent done = new ManualResetEvent(false);
-      server.ProductMSIActionCompleted += (sender, e) => done.Set();
-      server.MakeChanges();
-      Assert.True(done.WaitOne(60000));
-      Directory.CreateDirectory(dataDir);
-      File.WriteAllText(Path.Combine(dataDir, "my.ini"), "[server]");
-
-      TestHome.Restart();
-      Assert.True(ProductManager.Load(true));
-      Assert.False(ProductManager.IsNewSetup);
-      return ProductManager.GetProductById("testserver");
-    }
-
     [Fact]
     public void ModifyWizardAddsAndRemovesFeatures()
     {
-      Product server = InstallServerAndRestart(Path.Combine(home, "data"));
+      Product server = packages.InstallServerAndRestart(Path.Combine(home, "data"));
 
       using (MainForm form = new MainForm(false))
       {
@@ -75,9 +50,10 @@ namespace WexInstaller.Tests
     public void RemoveWizardRemovesTheInstalledProductsAndTheirDataWhenAsked()
     {
       string dataDir = Path.Combine(home, "data");
-      Product server = InstallServerAndRestart(dataDir);
+      Product server = packages.InstallServerAndRestart(dataDir);
       string code = server.ProductCode;
 
+      using (WizardDriver.Answer(DialogResult.Yes))
       using (MainForm form = new MainForm(false))
       {
         form.Show();
@@ -86,7 +62,6 @@ namespace WexInstaller.Tests
         ListView list = wizard.Find<ListView>("productList");
         Assert.Equal(new[] { server }, list.Items.Cast<ListViewItem>().Select(i => i.Tag).ToArray());
 
-        wizard.Answer(DialogResult.Yes);
         wizard.Next();
         WizardDriver.Until(() => server.CurrentState == ProductState.Removed);
         wizard.NextTo<RemoveComplete>();

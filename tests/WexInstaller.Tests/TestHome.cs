@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using WexInstaller.Core;
 using Xunit;
 
@@ -40,6 +41,10 @@ namespace WexInstaller.Tests
       foreach (string flag in new[] { "ProductsInstalled", "ProductsUpgrade", "CatalogProductsInstalled", "CatalogProductsUpgrade" })
         typeof(ProductManager).GetProperty(flag).SetValue(null, false);
       ProductManager.ProductsNeedConversion.Clear();
+
+      // Nothing of an earlier run listens to the static events.
+      typeof(ProductManager).GetField("DownloadManifestCompleted", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+      typeof(InstallerPanel).GetField("StatusChanged", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
     }
   }
 }

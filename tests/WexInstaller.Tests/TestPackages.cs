@@ -4,6 +4,8 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using WexInstaller.Core;
+using Xunit;
 
 namespace WexInstaller.Tests
 {
@@ -57,13 +59,13 @@ namespace WexInstaller.Tests
     }
 
     /// <summary>
-    /// A products manifest with one catalog, the server product TestServer at version, and the
+    /// A products manifest with one catalog of the configured edition, the server product TestServer at version, and the
     /// connector TestConnector that no setup type but Full includes.
     /// </summary>
     public string Manifest(string version, int manifestVersion, string requirement = "")
     {
       return string.Format(
-        "<ProductManifest version='{0}' format='1'><ProductCatalogs><ProductCatalog id='test' name='test' commercial='false'>" +
+        "<ProductManifest version='{0}' format='1'><ProductCatalogs><ProductCatalog id='test' name='test' commercial='{5}'>" +
         "<SetupTypes><SetupType flag='1' name='Developer Default' /><SetupType flag='128' name='Custom' /></SetupTypes>" +
         "<CatalogProducts><CatalogProduct productId='testserver' setupTypeFlags='1' /><CatalogProduct productId='testconnector' setupTypeFlags='0' /></CatalogProducts></ProductCatalog></ProductCatalogs>" +
         "<ProductCategories><ProductCategory name='Server'><Product name='testserver' title='Test Server' version='{1}' upgradeId='{2}' urlBase='{3}' registryKey='SOFTWARE\\Wex\\TestServer'>" +
@@ -73,7 +75,52 @@ namespace WexInstaller.Tests
         "</Package></Product></ProductCategory><ProductCategory name='Connector'><Product name='testconnector' title='Test Connector' version='1.0.0' upgradeId='{{5B0C6A11-7E2A-4C3B-9E6B-0F1A2B3C4D98}}' urlBase='{3}'>" +
         "<Package file='testconnector-1.0.0.msi' thisVersion='1.0.0' architecture='Any'><Feature id='Server' name='Driver' title='Driver' hasComponents='1' default='true' size='10' /></Package>" +
         "</Product></ProductCategory></ProductCategories></ProductManifest>",
-        manifestVersion, version, UpgradeCode, Url, requirement);
+        manifestVersion, version, UpgradeCode, Url, requirement, InstallerConfiguration.Commercial ? "true" : "false");
+    }
+
+    /// <summary>
+    /// Installs the server with its Server and Client features, then starts anew.
+    /// </summary>
+    public Product InstallServerAndRestart(string dataDir)
+    {
+      File.Copy(Build("1.0.0", "000000000001"), InstallerConfiguration.ProductCachePath + "testserver-1.0.0.msi");
+      File.WriteAllText(InstallerConfiguration.ProductsManifest, Manifest("1.0.0", 1));
+      Assert.True(ProductManager.Load(true));
+      Product server = ProductManager.GetProductById("testserver");
+      ((ServerProductConfigurationController)server.Controller).DataDir = dataDir;
+      server.ProposedInstalled = true;
+      server.GetProductFeatures()[0].ProposedInstalled = true;
+      ManualResetEvent done = new ManualResetEvent(false);
+      server.ProductMSIActionCompleted += (sender, e) => done.Set();
+      server.MakeChanges();
+      Assert.True(done.WaitOne(60000));
+      Directory.CreateDirectory(dataDir);
+      File.WriteAllText(Path.Combine(dataDir, "my.ini"), "[server]");
+
+      TestHome.Restart();
+      Assert.True(ProductManager.Load(true));
+      Assert.False(ProductManager.IsNewSetup);
+      return ProductManager.GetProductById("testserver");
+    }
+
+    /// <summary>
+    /// Settings that take the manifest and the support login from this server.
+    /// </summary>
+    public void Configure(bool commercial, string updateUrl = null)
+    {
+      File.WriteAllText(InstallerConfiguration.ConfigFile, string.Format(
+        "<Settings><Commercial>{0}</Commercial><DisplayLicenseAgreement>false</DisplayLicenseAgreement><UpdateTimeoutMilliseconds>10000</UpdateTimeoutMilliseconds>" +
+        "<SupportLoginURL>{1}download</SupportLoginURL><UpdateURL>{2}</UpdateURL></Settings>", commercial ? "true" : "false", Url, updateUrl ?? Url + "products.xml"));
+      InstallerConfiguration.Load();
+    }
+
+    /// <summary>
+    /// Serves the newer version 1.1.0 of TestServer and a manifest that offers it.
+    /// </summary>
+    public void ServeNewerServer()
+    {
+      Build("1.1.0", "000000000002");
+      File.WriteAllText(Path.Combine(Folder, "products.xml"), Manifest("1.1.0", 2));
     }
 
     private void Serve()

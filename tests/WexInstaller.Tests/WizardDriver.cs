@@ -17,6 +17,8 @@ namespace WexInstaller.Tests
 
     public WizardDriver(MainForm form)
     {
+      // As under Application.Run, the window's thread gets back what its work posts.
+      SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
       Form = form;
       wizard = form.Controls.Cast<Control>().Single();
       NextButton = (Button)wizard.Controls.Find("Next", true).Single();
@@ -69,18 +71,27 @@ namespace WexInstaller.Tests
     }
 
     /// <summary>
-    /// Answers every message box that the window shows from now on.
+    /// Hands every modal window that opens from now on, a message box or a dialog, to handle,
+    /// until the returned timer is disposed.
     /// </summary>
-    public void Answer(DialogResult answer)
+    public static IDisposable OnModal(Action<Form> handle)
     {
       System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
       timer.Tick += (sender, e) =>
       {
-        foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f != Form && f.Modal).ToList())
-          box.DialogResult = answer;
+        foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+          handle(box);
       };
       timer.Start();
-      Form.FormClosed += (sender, e) => timer.Dispose();
+      return timer;
+    }
+
+    /// <summary>
+    /// Answers every message box that opens from now on, until the returned timer is disposed.
+    /// </summary>
+    public static IDisposable Answer(DialogResult answer)
+    {
+      return OnModal(box => box.DialogResult = answer);
     }
 
     /// <summary>
