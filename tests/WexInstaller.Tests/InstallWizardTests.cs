@@ -31,81 +31,90 @@ namespace WexInstaller.Tests
     [Fact]
     public void InstallWizardDownloadsInstallsAndConfiguresTheServer()
     {
-      packages.Build("1.0.0", "000000000001");
-      File.WriteAllText(InstallerConfiguration.ProductsManifest, packages.Manifest("1.0.0", 1));
-      Assert.True(ProductManager.Load(true));
-      string dataDir = Path.Combine(home, "data");
-
-      using (MainForm form = new MainForm(false))
+      WizardDriver.OnUiThread(() =>
       {
-        WizardDriver wizard = StartInstall(form);
-        wizard.Find<TextBox>("installPathEdit").Text = Path.Combine(home, "server");
-        wizard.Find<TextBox>("dataPathEdit").Text = dataDir;
-        wizard.NextTo<CheckRequirements>();
-        wizard.NextTo<InstallProgress>();
-        wizard.Next();
-        Product server = ProductManager.GetProductById("testserver");
-        WizardDriver.Until(() => server.CurrentState == ProductState.Installed, () => server.CurrentState + " " + server.FoundLocal + " " + wizard.Panel);
-        wizard.NextTo<AllConfigOverview>();
-        wizard.Next();
-        WizardDriver.Until(() => server.Controller.CurrentState == ConfigState.Finalized, () => server.Controller.CurrentState.ToString());
-        wizard.NextTo<InstallationComplete>();
-        wizard.Next();
-        WizardDriver.Until(() => form.IsDisposed || !form.Visible);
-      }
+        packages.Build("1.0.0", "000000000001");
+        File.WriteAllText(InstallerConfiguration.ProductsManifest, packages.Manifest("1.0.0", 1));
+        Assert.True(ProductManager.Load(true));
+        string dataDir = Path.Combine(home, "data");
 
-      Assert.Equal(InstallState.Default, MsiInterop.MsiQueryProductState("{11111111-2222-3333-4444-000000000001}"));
-      Assert.Contains("datadir=" + dataDir, File.ReadAllText(Path.Combine(dataDir, "my.ini")));
+        using (MainForm form = new MainForm(false))
+        {
+          WizardDriver wizard = StartInstall(form);
+          wizard.Find<TextBox>("installPathEdit").Text = Path.Combine(home, "server");
+          wizard.Find<TextBox>("dataPathEdit").Text = dataDir;
+          wizard.NextTo<CheckRequirements>();
+          wizard.NextTo<InstallProgress>();
+          wizard.Next();
+          Product server = ProductManager.GetProductById("testserver");
+          WizardDriver.Until(() => server.CurrentState == ProductState.Installed, () => server.CurrentState + " " + server.FoundLocal + " " + wizard.Panel);
+          wizard.NextTo<AllConfigOverview>();
+          wizard.Next();
+          WizardDriver.Until(() => server.Controller.CurrentState == ConfigState.Finalized, () => server.Controller.CurrentState.ToString());
+          wizard.NextTo<InstallationComplete>();
+          wizard.Next();
+          WizardDriver.Until(() => form.IsDisposed || !form.Visible);
+        }
+
+        Assert.Equal(InstallState.Default, MsiInterop.MsiQueryProductState("{11111111-2222-3333-4444-000000000001}"));
+        Assert.Contains("datadir=" + dataDir, File.ReadAllText(Path.Combine(dataDir, "my.ini")));
+      });
     }
 
     [Fact]
     public void SetupTypeProposesItsCatalogProductsAndRefusesARelativePath()
     {
-      File.WriteAllText(InstallerConfiguration.ProductsManifest, packages.Manifest("1.0.0", 1));
-      Assert.True(ProductManager.Load(true));
-      Product server = ProductManager.GetProductById("testserver");
-
-      using (MainForm form = new MainForm(false))
+      WizardDriver.OnUiThread(() =>
       {
-        WizardDriver wizard = StartInstall(form);
-        RadioButton custom = wizard.Panel.Controls.Find("setupTypePanel", true).Single().Controls.OfType<RadioButton>().Single(r => r.Text == "Custom");
-        Assert.True(server.ProposedInstalled);
+        File.WriteAllText(InstallerConfiguration.ProductsManifest, packages.Manifest("1.0.0", 1));
+        Assert.True(ProductManager.Load(true));
+        Product server = ProductManager.GetProductById("testserver");
 
-        wizard.Find<TextBox>("installPathEdit").Text = "relative";
-        Assert.False(wizard.NextButton.Enabled);
-        wizard.Find<TextBox>("installPathEdit").Text = home;
-        Assert.True(wizard.NextButton.Enabled);
+        using (MainForm form = new MainForm(false))
+        {
+          WizardDriver wizard = StartInstall(form);
+          RadioButton custom = wizard.Panel.Controls.Find("setupTypePanel", true).Single().Controls.OfType<RadioButton>().Single(r => r.Text == "Custom");
+          Assert.True(server.ProposedInstalled);
 
-        custom.PerformClick();
-        Assert.IsType<FeatureSelection>(wizard.NextTo<FeatureSelection>());
-        form.Hide();
-      }
+          wizard.Find<TextBox>("installPathEdit").Text = "relative";
+          Assert.False(wizard.NextButton.Enabled);
+          wizard.Find<TextBox>("installPathEdit").Text = home;
+          Assert.True(wizard.NextButton.Enabled);
+
+          custom.PerformClick();
+          Assert.IsType<FeatureSelection>(wizard.NextTo<FeatureSelection>());
+          form.Hide();
+        }
+      });
     }
 
     [Fact]
     public void RequirementWithAPackageIsDownloadedAndInstalled()
     {
-      const string runtimeUpgradeCode = "{5B75F761-BAC8-33BC-A381-464DDDD813A3}";
-      string runtime = packages.Build("Runtime", "10.0.1", "000000000009", runtimeUpgradeCode);
-      string requirement = string.Format("<Requirement type='VCRuntime100' description='Runtime' location='{0}runtime-10.0.1.msi' size='{1}' />", packages.Url, new FileInfo(runtime).Length);
-      File.WriteAllText(InstallerConfiguration.ProductsManifest, packages.Manifest("1.0.0", 1, requirement));
-      Assert.True(ProductManager.Load(true));
-      Assert.False(Utilities.IsVCRuntimeInstalled(10, PackageArchitecture.X64));
-
-      using (MainForm form = new MainForm(false))
+      WizardDriver.OnUiThread(() =>
       {
-        WizardDriver wizard = StartInstall(form);
-        wizard.Find<TextBox>("installPathEdit").Text = home;
-        wizard.NextTo<CheckRequirements>();
-        string execute = wizard.NextButton.Text;
-        wizard.Next();
-        WizardDriver.Until(() => Utilities.IsVCRuntimeInstalled(10, PackageArchitecture.X64) && wizard.NextButton.Enabled && wizard.NextButton.Text != execute);
-        wizard.Next();
-        wizard.NextTo<InstallProgress>();
-        form.Hide();
-      }
+        const string runtimeUpgradeCode = "{5B75F761-BAC8-33BC-A381-464DDDD813A3}";
+        string runtime = packages.Build("Runtime", "10.0.1", "000000000009", runtimeUpgradeCode);
+        string requirement = string.Format("<Requirement type='VCRuntime100' description='Runtime' location='{0}runtime-10.0.1.msi' size='{1}' />", packages.Url, new FileInfo(runtime).Length);
+        File.WriteAllText(InstallerConfiguration.ProductsManifest, packages.Manifest("1.0.0", 1, requirement));
+        Assert.True(ProductManager.Load(true));
+        Assert.False(Utilities.IsVCRuntimeInstalled(10, PackageArchitecture.X64));
 
-      Assert.True(Utilities.IsVCRuntimeInstalled(10, PackageArchitecture.X64));
+        using (MainForm form = new MainForm(false))
+        {
+          WizardDriver wizard = StartInstall(form);
+          wizard.Find<TextBox>("installPathEdit").Text = home;
+          wizard.NextTo<CheckRequirements>();
+          string execute = wizard.NextButton.Text;
+          wizard.Next();
+          WizardDriver.Until(() => Utilities.IsVCRuntimeInstalled(10, PackageArchitecture.X64) && wizard.NextButton.Enabled && wizard.NextButton.Text != execute);
+          wizard.Next();
+          wizard.NextTo<InstallProgress>();
+          form.Hide();
+        }
+
+        Assert.True(Utilities.IsVCRuntimeInstalled(10, PackageArchitecture.X64));
+      });
     }
   }
 }

@@ -21,60 +21,66 @@ namespace WexInstaller.Tests
     [Fact]
     public void ModifyWizardAddsAndRemovesFeatures()
     {
-      Product server = packages.InstallServerAndRestart(Path.Combine(home, "data"));
-
-      using (MainForm form = new MainForm(false))
+      WizardDriver.OnUiThread(() =>
       {
-        form.Show();
-        form.DoModify();
-        WizardDriver wizard = new WizardDriver(form);
-        wizard.Find<CheckBox>("acceptLicense").Checked = true;
-        wizard.NextTo<FeatureSelection>();
-        server.GetAllProductFeatures().Single(f => f.Id == "Client").ProposedInstalled = false;
-        server.GetAllProductFeatures().Single(f => f.Id == "DevHeaders").ProposedInstalled = true;
-        wizard.NextTo<CheckRequirements>();
-        wizard.NextTo<InstallProgress>();
-        wizard.Next();
-        WizardDriver.Until(() => server.CurrentState == ProductState.Installed);
-        wizard.NextTo<AllConfigOverview>();
-        wizard.NextTo<InstallationComplete>();
-        wizard.Next();
-        WizardDriver.Until(() => form.IsDisposed || !form.Visible);
-      }
+        Product server = packages.InstallServerAndRestart(Path.Combine(home, "data"));
 
-      Assert.Equal(InstallState.Absent, MsiInterop.MsiQueryFeatureState(server.ProductCode, "Client"));
-      Assert.Equal(InstallState.Local, MsiInterop.MsiQueryFeatureState(server.ProductCode, "DevHeaders"));
+        using (MainForm form = new MainForm(false))
+        {
+          form.Show();
+          form.DoModify();
+          WizardDriver wizard = new WizardDriver(form);
+          wizard.Find<CheckBox>("acceptLicense").Checked = true;
+          wizard.NextTo<FeatureSelection>();
+          server.GetAllProductFeatures().Single(f => f.Id == "Client").ProposedInstalled = false;
+          server.GetAllProductFeatures().Single(f => f.Id == "DevHeaders").ProposedInstalled = true;
+          wizard.NextTo<CheckRequirements>();
+          wizard.NextTo<InstallProgress>();
+          wizard.Next();
+          WizardDriver.Until(() => server.CurrentState == ProductState.Installed);
+          wizard.NextTo<AllConfigOverview>();
+          wizard.NextTo<InstallationComplete>();
+          wizard.Next();
+          WizardDriver.Until(() => form.IsDisposed || !form.Visible);
+        }
+
+        Assert.Equal(InstallState.Absent, MsiInterop.MsiQueryFeatureState(server.ProductCode, "Client"));
+        Assert.Equal(InstallState.Local, MsiInterop.MsiQueryFeatureState(server.ProductCode, "DevHeaders"));
+      });
     }
 
     [Fact]
     public void RemoveWizardRemovesTheInstalledProductsAndTheirDataWhenAsked()
     {
-      string dataDir = Path.Combine(home, "data");
-      Product server = packages.InstallServerAndRestart(dataDir);
-      string code = server.ProductCode;
-
-      using (WizardDriver.Answer(DialogResult.Yes))
-      using (MainForm form = new MainForm(false))
+      WizardDriver.OnUiThread(() =>
       {
-        form.Show();
-        form.RemoveAll();
-        WizardDriver wizard = new WizardDriver(form);
-        ListView list = wizard.Find<ListView>("productList");
-        Assert.Equal(new[] { server }, list.Items.Cast<ListViewItem>().Select(i => i.Tag).ToArray());
+        string dataDir = Path.Combine(home, "data");
+        Product server = packages.InstallServerAndRestart(dataDir);
+        string code = server.ProductCode;
 
-        wizard.Next();
-        WizardDriver.Until(() => server.CurrentState == ProductState.Removed);
-        wizard.NextTo<RemoveComplete>();
-        CheckBox removeData = wizard.Find<CheckBox>("removeData");
-        Assert.True(removeData.Visible);
-        Assert.False(wizard.Find<CheckBox>("uninstallApp").Visible);
-        removeData.Checked = true;
-        wizard.Next();
-        WizardDriver.Until(() => form.IsDisposed || !form.Visible);
-      }
+        using (WizardDriver.Answer(DialogResult.Yes))
+        using (MainForm form = new MainForm(false))
+        {
+          form.Show();
+          form.RemoveAll();
+          WizardDriver wizard = new WizardDriver(form);
+          ListView list = wizard.Find<ListView>("productList");
+          Assert.Equal(new[] { server }, list.Items.Cast<ListViewItem>().Select(i => i.Tag).ToArray());
 
-      Assert.Equal(InstallState.Unknown, MsiInterop.MsiQueryProductState(code));
-      Assert.False(Directory.Exists(dataDir));
+          wizard.Next();
+          WizardDriver.Until(() => server.CurrentState == ProductState.Removed);
+          wizard.NextTo<RemoveComplete>();
+          CheckBox removeData = wizard.Find<CheckBox>("removeData");
+          Assert.True(removeData.Visible);
+          Assert.False(wizard.Find<CheckBox>("uninstallApp").Visible);
+          removeData.Checked = true;
+          wizard.Next();
+          WizardDriver.Until(() => form.IsDisposed || !form.Visible);
+        }
+
+        Assert.Equal(InstallState.Unknown, MsiInterop.MsiQueryProductState(code));
+        Assert.False(Directory.Exists(dataDir));
+      });
     }
   }
 }

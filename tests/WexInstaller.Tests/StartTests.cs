@@ -10,21 +10,24 @@ namespace WexInstaller.Tests
     [Fact]
     public void ShippedManifestLoadsAndTheMainWindowOpensOnTheWelcomePage()
     {
-      TestHome.Create();
-
-      Assert.True(InstallerConfiguration.IsDefault);
-      Assert.True(ProductManager.Load(true));
-      Assert.NotNull(ProductManager.ActiveCatalog);
-      Assert.All(ProductManager.ActiveCatalog.Products, p => Assert.Equal(p.ProductId, p.ReferencedProduct.Name));
-      Assert.True(ProductManager.IsNewSetup);
-
-      using (MainForm form = new MainForm(false))
+      WizardDriver.OnUiThread(() =>
       {
-        form.Show();
-        Application.DoEvents();
-        WelcomeControl welcome = Assert.IsType<WelcomeControl>(form.Controls.Cast<Control>().Single());
-        Assert.Contains(welcome.Controls.OfType<LinkLabel>(), link => link.Text.Contains("Install"));
-      }
+        TestHome.Create();
+
+        Assert.True(InstallerConfiguration.IsDefault);
+        Assert.True(ProductManager.Load(true));
+        Assert.NotNull(ProductManager.ActiveCatalog);
+        Assert.All(ProductManager.ActiveCatalog.Products, p => Assert.Equal(p.ProductId, p.ReferencedProduct.Name));
+        Assert.True(ProductManager.IsNewSetup);
+
+        using (MainForm form = new MainForm(false))
+        {
+          form.Show();
+          Application.DoEvents();
+          WelcomeControl welcome = Assert.IsType<WelcomeControl>(form.Controls.Cast<Control>().Single());
+          Assert.Contains(welcome.Controls.OfType<LinkLabel>(), link => link.Text.Contains("Install"));
+        }
+      });
     }
   }
 }

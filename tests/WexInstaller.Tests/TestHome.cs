@@ -38,7 +38,7 @@ namespace WexInstaller.Tests
       InstallerConfiguration.MSILaunched = false;
 
       // The product manager's flags begin unset.
-      foreach (string flag in new[] { "ProductsInstalled", "ProductsUpgrade", "CatalogProductsInstalled", "CatalogProductsUpgrade" })
+      foreach (string flag in new[] { "ProductsInstalled", "ProductsUpgrade", "CatalogProductsInstalled", "CatalogProductsUpgrade", "ManifestHasFormatUpdate" })
         typeof(ProductManager).GetProperty(flag).SetValue(null, false);
       ProductManager.ProductsNeedConversion.Clear();
 

@@ -93,7 +93,7 @@ namespace WexInstaller.Tests
       ManualResetEvent done = new ManualResetEvent(false);
       server.ProductMSIActionCompleted += (sender, e) => done.Set();
       server.MakeChanges();
-      Assert.True(done.WaitOne(60000));
+      WizardDriver.Until(() => done.WaitOne(0));
       Directory.CreateDirectory(dataDir);
       File.WriteAllText(Path.Combine(dataDir, "my.ini"), "[server]");
 

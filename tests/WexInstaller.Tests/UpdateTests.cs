@@ -32,65 +32,71 @@ namespace WexInstaller.Tests
     [Fact]
     public void CheckForUpdatesStartListsAndAppliesTheUpgrade()
     {
-      packages.Configure(false);
-      packages.InstallServerAndRestart(Path.Combine(home, "data"));
-      packages.ServeNewerServer();
-
-      using (MainForm form = new MainForm(true))
+      WizardDriver.OnUiThread(() =>
       {
-        form.Show();
-        WizardDriver wizard = new WizardDriver(form);
-        WizardDriver.Until(() => wizard.Panel is UpgradeCheck);
-        ListView upgrades = wizard.Find<ListView>("productList");
-        wizard.Next();
-        WizardDriver.Until(() => upgrades.Items.Count == 1 && wizard.NextButton.Enabled, () => wizard.Find<Label>("directionLabel").Text);
-        Assert.Equal("Test Server 1.0.0 -> 1.1.0", upgrades.Items[0].Text);
-        wizard.NextTo<InstallProgress>();
-        wizard.Next();
-        Product server = ProductManager.GetProductById("testserver");
-        WizardDriver.Until(() => server.CurrentState == ProductState.Upgraded, () => server.CurrentState.ToString());
-        wizard.NextTo<AllConfigOverview>();
-        wizard.NextTo<InstallationComplete>();
-        wizard.Next();
-        WizardDriver.Until(() => form.IsDisposed || !form.Visible);
-      }
+        packages.Configure(false);
+        packages.InstallServerAndRestart(Path.Combine(home, "data"));
+        packages.ServeNewerServer();
 
-      Assert.Equal("1.1.0", InstalledVersion(NewerCode));
+        using (MainForm form = new MainForm(true))
+        {
+          form.Show();
+          WizardDriver wizard = new WizardDriver(form);
+          WizardDriver.Until(() => wizard.Panel is UpgradeCheck);
+          ListView upgrades = wizard.Find<ListView>("productList");
+          wizard.Next();
+          WizardDriver.Until(() => upgrades.Items.Count == 1 && wizard.NextButton.Enabled, () => wizard.Find<Label>("directionLabel").Text);
+          Assert.Equal("Test Server 1.0.0 -> 1.1.0", upgrades.Items[0].Text);
+          wizard.NextTo<InstallProgress>();
+          wizard.Next();
+          Product server = ProductManager.GetProductById("testserver");
+          WizardDriver.Until(() => server.CurrentState == ProductState.Upgraded, () => server.CurrentState.ToString());
+          wizard.NextTo<AllConfigOverview>();
+          wizard.NextTo<InstallationComplete>();
+          wizard.Next();
+          WizardDriver.Until(() => form.IsDisposed || !form.Visible);
+        }
+
+        Assert.Equal("1.1.0", InstalledVersion(NewerCode));
+      });
     }
 
     [Fact]
     public void CommercialUpdateCheckAsksForTheSupportLoginWhichIsRefused()
     {
-      packages.Configure(true);
-      packages.InstallServerAndRestart(Path.Combine(home, "data"));
-      packages.ServeNewerServer();
-      string status = null;
-
-      using (WizardDriver.OnModal(dialog =>
+      WizardDriver.OnUiThread(() =>
       {
-        if (!(dialog is MOSLoginPromptDlg) || status != null)
-          return;
-        dialog.Controls.Find("userName", true).Single().Text = "user@example.com";
-        dialog.Controls.Find("password", true).Single().Text = "secret";
-        ((Button)dialog.Controls.Find("okButton", true).Single()).PerformClick();
-        status = dialog.Controls.Find("statusLabel", true).Single().Text;
-        dialog.DialogResult = DialogResult.Cancel;
-      }))
-      using (MainForm form = new MainForm(true))
-      {
-        form.Show();
-        WizardDriver wizard = new WizardDriver(form);
-        WizardDriver.Until(() => wizard.Panel is UpgradeCheck);
-        wizard.Next();
-        WizardDriver.Until(() => status != null);
-        Application.DoEvents();
-        Assert.True(wizard.Find<Label>("directionLabel").Visible);
-        form.Hide();
-      }
+        packages.Configure(true);
+        packages.InstallServerAndRestart(Path.Combine(home, "data"));
+        packages.ServeNewerServer();
+        string status = null;
 
-      Assert.Contains("incorrect", status);
-      Assert.False(InstallerConfiguration.CommercialPass);
-      Assert.Equal("1.0.0", InstalledVersion("{11111111-2222-3333-4444-000000000001}"));
+        using (WizardDriver.OnModal(dialog =>
+        {
+          if (!(dialog is MOSLoginPromptDlg) || status != null)
+            return;
+          dialog.Controls.Find("userName", true).Single().Text = "user@example.com";
+          dialog.Controls.Find("password", true).Single().Text = "secret";
+          ((Button)dialog.Controls.Find("okButton", true).Single()).PerformClick();
+          status = dialog.Controls.Find("statusLabel", true).Single().Text;
+          dialog.DialogResult = DialogResult.Cancel;
+        }))
+        using (MainForm form = new MainForm(true))
+        {
+          form.Show();
+          WizardDriver wizard = new WizardDriver(form);
+          WizardDriver.Until(() => wizard.Panel is UpgradeCheck);
+          wizard.Next();
+          WizardDriver.Until(() => status != null);
+          Application.DoEvents();
+          Assert.True(wizard.Find<Label>("directionLabel").Visible);
+          form.Hide();
+        }
+
+        Assert.Contains("incorrect", status);
+        Assert.False(InstallerConfiguration.CommercialPass);
+        Assert.Equal("1.0.0", InstalledVersion("{11111111-2222-3333-4444-000000000001}"));
+      });
     }
 
     [Fact]
@@ -116,32 +122,35 @@ namespace WexInstaller.Tests
     [Fact]
     public void ExternalCheckRefusesAnUnverifiedCommercialEditionABadManifestAndALateAnswer()
     {
-      packages.Configure(true);
-      Assert.Contains("support contract", Assert.Throws<Exception>(() => ExternalAPI.CheckForUpdates(1000)).Message);
-
-      packages.Configure(false);
-      File.WriteAllText(InstallerConfiguration.ProductsManifest, "<ProductManifest");
-      using (WizardDriver.Answer(DialogResult.OK))
-        Assert.Contains("Could not load manifest", Assert.Throws<Exception>(() => ExternalAPI.CheckForUpdates(1000)).Message);
-
-      TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
-      silent.Start();
-      try
+      WizardDriver.OnUiThread(() =>
       {
-        packages.Configure(false, string.Format("http://127.0.0.1:{0}/products.xml", ((IPEndPoint)silent.LocalEndpoint).Port));
-        File.WriteAllText(InstallerConfiguration.ProductsManifest, packages.Manifest("1.0.0", 1));
-        Assert.Contains("time", Assert.Throws<Exception>(() => ExternalAPI.CheckForUpdates(500)).Message);
+        packages.Configure(true);
+        Assert.Contains("support contract", Assert.Throws<Exception>(() => ExternalAPI.CheckForUpdates(1000)).Message);
 
-        // The download that did not answer in time ends here, not in a later test.
-        ManualResetEvent ended = new ManualResetEvent(false);
-        ProductManager.DownloadManifestCompleted += (sender, e) => ended.Set();
-        ProductManager.CancelDownload();
-        Assert.True(ended.WaitOne(30000));
-      }
-      finally
-      {
-        silent.Stop();
-      }
+        packages.Configure(false);
+        File.WriteAllText(InstallerConfiguration.ProductsManifest, "<ProductManifest");
+        using (WizardDriver.Answer(DialogResult.OK))
+          Assert.Contains("Could not load manifest", Assert.Throws<Exception>(() => ExternalAPI.CheckForUpdates(1000)).Message);
+
+        TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
+        silent.Start();
+        try
+        {
+          packages.Configure(false, string.Format("http://127.0.0.1:{0}/products.xml", ((IPEndPoint)silent.LocalEndpoint).Port));
+          File.WriteAllText(InstallerConfiguration.ProductsManifest, packages.Manifest("1.0.0", 1));
+          Assert.Contains("time", Assert.Throws<Exception>(() => ExternalAPI.CheckForUpdates(500)).Message);
+
+          // The download that did not answer in time ends here, not in a later test.
+          ManualResetEvent ended = new ManualResetEvent(false);
+          ProductManager.DownloadManifestCompleted += (sender, e) => ended.Set();
+          ProductManager.CancelDownload();
+          Assert.True(ended.WaitOne(30000));
+        }
+        finally
+        {
+          silent.Stop();
+        }
+      });
     }
   }
 }

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Linq;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -17,8 +19,6 @@ namespace WexInstaller.Tests
 
     public WizardDriver(MainForm form)
     {
-      // As under Application.Run, the window's thread gets back what its work posts.
-      SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
       Form = form;
       wizard = form.Controls.Cast<Control>().Single();
       NextButton = (Button)wizard.Controls.Find("Next", true).Single();
@@ -39,6 +39,49 @@ namespace WexInstaller.Tests
     public T Find<T>(string name) where T : Control
     {
       return (T)Panel.Controls.Find(name, true).Single();
+    }
+
+    private static readonly BlockingCollection<Action> uiWork = new BlockingCollection<Action>();
+
+    static WizardDriver()
+    {
+      Thread ui = new Thread(() =>
+      {
+        foreach (Action work in uiWork.GetConsumingEnumerable())
+          work();
+      });
+      ui.IsBackground = true;
+      ui.SetApartmentState(ApartmentState.STA);
+      ui.Start();
+    }
+
+    /// <summary>
+    /// Runs a test on the one thread that owns every window, as the program has one, with the
+    /// synchronization context that Application.Run would give it.
+    /// </summary>
+    public static void OnUiThread(Action test)
+    {
+      Exception error = null;
+      ManualResetEvent done = new ManualResetEvent(false);
+      uiWork.Add(() =>
+      {
+        try
+        {
+          SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+          test();
+        }
+        catch (Exception e)
+        {
+          error = e;
+        }
+        finally
+        {
+          done.Set();
+        }
+      });
+      done.WaitOne();
+      if (error != null)
+        ExceptionDispatchInfo.Capture(error).Throw();
     }
 
     /// <summary>
