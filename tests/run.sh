@@ -4,11 +4,7 @@ set -e
 cd "$(dirname "$0")/.."
 make -C stubs
 if [ -z "$DISPLAY" ]; then
-  Xvfb :99 -screen 0 1024x768x24 >/dev/null 2>&1 &
-  XVFB_PID=$!
-  trap 'kill $XVFB_PID 2>/dev/null || true' EXIT
-  export DISPLAY=:99
-  sleep 1
+  exec xvfb-run -a -s "-screen 0 1024x768x24" bash "$0" "$@"
 fi
 export LD_LIBRARY_PATH="$PWD/stubs/build${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}"
 export MONO_IOMAP=all
