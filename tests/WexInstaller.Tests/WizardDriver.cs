@@ -134,7 +134,11 @@ namespace WexInstaller.Tests
     /// </summary>
     public static IDisposable Answer(DialogResult answer)
     {
-      return OnModal(box => box.DialogResult = answer);
+      return OnModal(box =>
+      {
+        if (box.GetType().DeclaringType == typeof(MessageBox))
+          box.DialogResult = answer;
+      });
     }
 
     /// <summary>
