@@ -50,6 +50,35 @@ namespace WexInstaller.Tests
     }
 
     [Fact]
+    public void FeatureSelectionRefusesASecondServerOnTheDataFolderOfAnInstalledOne()
+    {
+      WizardDriver.OnUiThread(() =>
+      {
+        string dataDir = Path.Combine(home, "data");
+        packages.InstallServerAndRestart(dataDir);
+        Product second = ProductManager.GetProductById("testserver2");
+        int asked = 0;
+
+        using (WizardDriver.OnModal(box => { asked++; box.DialogResult = DialogResult.No; }))
+        using (MainForm form = new MainForm(false))
+        {
+          form.Show();
+          form.DoModify();
+          WizardDriver wizard = new WizardDriver(form);
+          wizard.Find<CheckBox>("acceptLicense").Checked = true;
+          wizard.NextTo<FeatureSelection>();
+          second.ProposedInstalled = true;
+          ((ServerProductConfigurationController)second.Controller).DataDir = dataDir;
+          wizard.Next();
+          WizardDriver.Until(() => asked > 0);
+          Application.DoEvents();
+          Assert.IsType<FeatureSelection>(wizard.Panel);
+          form.Hide();
+        }
+      });
+    }
+
+    [Fact]
     public void RemoveWizardRemovesTheInstalledProductsAndTheirDataWhenAsked()
     {
       WizardDriver.OnUiThread(() =>

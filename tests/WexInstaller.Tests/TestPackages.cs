@@ -60,15 +60,17 @@ namespace WexInstaller.Tests
 
     /// <summary>
     /// A products manifest with one catalog of the configured edition, the server product TestServer at version, and the
-    /// connector TestConnector that no setup type but Full includes.
+    /// second server TestServer2 and the connector TestConnector that no setup type but Full includes.
     /// </summary>
     public string Manifest(string version, int manifestVersion, string requirement = "")
     {
       return string.Format(
         "<ProductManifest version='{0}' format='1'><ProductCatalogs><ProductCatalog id='test' name='test' commercial='{5}'>" +
         "<SetupTypes><SetupType flag='1' name='Developer Default' /><SetupType flag='128' name='Custom' /></SetupTypes>" +
-        "<CatalogProducts><CatalogProduct productId='testserver' setupTypeFlags='1' /><CatalogProduct productId='testconnector' setupTypeFlags='0' /></CatalogProducts></ProductCatalog></ProductCatalogs>" +
-        "<ProductCategories><ProductCategory name='Server'><Product name='testserver' title='Test Server' version='{1}' upgradeId='{2}' urlBase='{3}' registryKey='SOFTWARE\\Wex\\TestServer'>" +
+        "<CatalogProducts><CatalogProduct productId='testserver' setupTypeFlags='1' /><CatalogProduct productId='testconnector' setupTypeFlags='0' /><CatalogProduct productId='testserver2' setupTypeFlags='0' /></CatalogProducts></ProductCatalog></ProductCatalogs>" +
+        "<ProductCategories><ProductCategory name='Server'><Product name='testserver2' title='Test Server 2' version='1.0.0' upgradeId='{{5B0C6A11-7E2A-4C3B-9E6B-0F1A2B3C4D97}}' urlBase='{3}'>" +
+        "<Package file='testserver2-1.0.0.msi' thisVersion='1.0.0' architecture='X64'><Feature id='Server' name='Server' title='Server' hasComponents='1' default='true' size='10' /></Package></Product>" +
+        "<Product name='testserver' title='Test Server' version='{1}' upgradeId='{2}' urlBase='{3}' registryKey='SOFTWARE\\Wex\\TestServer'>" +
         "<Package file='testserver-{1}.msi' thisVersion='{1}' architecture='X64'>{4}" +
         "<Feature id='Server' name='Server' title='Server' hasComponents='1' default='true' size='1000'><Feature id='Client' name='Client' title='Client' hasComponents='1' default='true' size='100' /></Feature>" +
         "<Feature id='DevHeaders' name='DevHeaders' title='Headers' hasComponents='1' default='false' size='10' />" +
