@@ -8,9 +8,6 @@ namespace MySQL.Utilities.SysUtils
   /// </summary>
   public static class Win32
   {
-    public const int LVM_SETEXTENDEDLISTVIEWSTYLE = 0x1036;
-    public const int LVM_GETEXTENDEDLISTVIEWSTYLE = 0x1037;
-
     public static readonly IntPtr INVALID_HANDLE_VALUE = new IntPtr(-1);
 
     public enum HRESULT : uint

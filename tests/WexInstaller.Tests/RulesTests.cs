@@ -1,4 +1,7 @@
 using System;
+using System.Windows.Forms;
+using MySQL.Utilities.SysUtils;
+using WexInstaller.Controls;
 using WexInstaller.Core;
 using Xunit;
 
@@ -15,6 +18,23 @@ namespace WexInstaller.Tests
     public void NormalVersionReadsDigitsAndCarriesALetterIntoTheNextPortion(string version, string expected)
     {
       Assert.Equal(Version.Parse(expected), Utilities.NormalVersion(version));
+    }
+
+    [Fact]
+    public void ListViewDoubleBufferingSetsAndClearsOnlyItsOwnStyles()
+    {
+      WizardDriver.OnUiThread(() =>
+      {
+        using (ListView list = new ListView())
+        {
+          ListViewHelper.SetExtendedStyle(list, (ListViewExtendedStyles)0x20);
+          ListViewHelper.EnableDoubleBuffer(list);
+          Assert.Equal(0x20 | (int)ListViewExtendedStyles.DoubleBuffer | (int)ListViewExtendedStyles.BorderSelect, (int)Win32.SendMessage(list.Handle, (int)ListViewMessages.GetExtendedStyle, 0, 0));
+
+          ListViewHelper.DisableDoubleBuffer(list);
+          Assert.Equal(0x20, (int)Win32.SendMessage(list.Handle, (int)ListViewMessages.GetExtendedStyle, 0, 0));
+        }
+      });
     }
 
     [Theory]

@@ -30,9 +30,9 @@ namespace WexInstaller.Controls
     {
       // Reading first and OR-ing in keeps styles already set; the cast to int and back to uint
       // keeps the bit pattern.
-      int currentStyle = (int)Win32.SendMessage(control.Handle, Win32.LVM_GETEXTENDEDLISTVIEWSTYLE, 0, 0);
+      int currentStyle = (int)Win32.SendMessage(control.Handle, (int)ListViewMessages.GetExtendedStyle, 0, 0);
       currentStyle |= (int)exStyle;
-      Win32.SendMessage(control.Handle, Win32.LVM_SETEXTENDEDLISTVIEWSTYLE, 0, (uint)currentStyle);
+      Win32.SendMessage(control.Handle, (int)ListViewMessages.SetExtendedStyle, 0, (uint)currentStyle);
     }
 
     /// <summary>
@@ -41,10 +41,10 @@ namespace WexInstaller.Controls
     /// <param name="control">The control.</param>
     public static void EnableDoubleBuffer(Control control)
     {
-      int currentStyle = (int)Win32.SendMessage(control.Handle, Win32.LVM_GETEXTENDEDLISTVIEWSTYLE, 0, 0);
+      int currentStyle = (int)Win32.SendMessage(control.Handle, (int)ListViewMessages.GetExtendedStyle, 0, 0);
       // BorderSelect is set together with DoubleBuffer, and DisableDoubleBuffer clears both.
       currentStyle |= (int)(ListViewExtendedStyles.DoubleBuffer | ListViewExtendedStyles.BorderSelect);
-      Win32.SendMessage(control.Handle, Win32.LVM_SETEXTENDEDLISTVIEWSTYLE, 0, (uint)currentStyle);
+      Win32.SendMessage(control.Handle, (int)ListViewMessages.SetExtendedStyle, 0, (uint)currentStyle);
     }
 
     /// <summary>
@@ -53,7 +53,7 @@ namespace WexInstaller.Controls
     /// <param name="control">The control.</param>
     public static void DisableDoubleBuffer(Control control)
     {
-      int currentStyle = (int)Win32.SendMessage(control.Handle, Win32.LVM_GETEXTENDEDLISTVIEWSTYLE, 0, 0);
+      int currentStyle = (int)Win32.SendMessage(control.Handle, (int)ListViewMessages.GetExtendedStyle, 0, 0);
 
       // Supposedly, Delphi used XOR on the state to remove it from the enum
       // However, that is not how to remove it.  With actual bit logic, one would
@@ -65,7 +65,7 @@ namespace WexInstaller.Controls
       // see: http://support.microsoft.com/default.aspx?scid=kb%3Ben-us%3B188930
       currentStyle -= (currentStyle & (int)ListViewExtendedStyles.BorderSelect);
 
-      Win32.SendMessage(control.Handle, Win32.LVM_SETEXTENDEDLISTVIEWSTYLE, 0, (uint)currentStyle);
+      Win32.SendMessage(control.Handle, (int)ListViewMessages.SetExtendedStyle, 0, (uint)currentStyle);
     }
 
     #endregion
