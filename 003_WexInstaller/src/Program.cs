@@ -92,6 +92,7 @@ namespace WexInstaller
         // form. The edition of the catalog active at that moment is saved.
         InstallerConfiguration.Commercial = ProductManager.ActiveCatalog.Commercial;
         InstallerConfiguration.Save();
+        InstallerInfo.SaveAndSend(true);
       }
       catch (Exception ex)
       {

@@ -18,6 +18,16 @@ namespace WexInstaller.Tests
       packages.Dispose();
     }
 
+    private static WizardDriver StartModify(MainForm form)
+    {
+      form.Show();
+      form.DoModify();
+      WizardDriver wizard = new WizardDriver(form);
+      wizard.Find<CheckBox>("acceptLicense").Checked = true;
+      wizard.NextTo<FeatureSelection>();
+      return wizard;
+    }
+
     [Fact]
     public void ModifyWizardAddsAndRemovesFeatures()
     {
@@ -27,11 +37,7 @@ namespace WexInstaller.Tests
 
         using (MainForm form = new MainForm(false))
         {
-          form.Show();
-          form.DoModify();
-          WizardDriver wizard = new WizardDriver(form);
-          wizard.Find<CheckBox>("acceptLicense").Checked = true;
-          wizard.NextTo<FeatureSelection>();
+          WizardDriver wizard = StartModify(form);
           server.GetAllProductFeatures().Single(f => f.Id == "Client").ProposedInstalled = false;
           server.GetAllProductFeatures().Single(f => f.Id == "DevHeaders").ProposedInstalled = true;
           wizard.NextTo<CheckRequirements>();
@@ -62,11 +68,7 @@ namespace WexInstaller.Tests
         using (WizardDriver.OnModal(box => { asked++; box.DialogResult = DialogResult.No; }))
         using (MainForm form = new MainForm(false))
         {
-          form.Show();
-          form.DoModify();
-          WizardDriver wizard = new WizardDriver(form);
-          wizard.Find<CheckBox>("acceptLicense").Checked = true;
-          wizard.NextTo<FeatureSelection>();
+          WizardDriver wizard = StartModify(form);
           second.ProposedInstalled = true;
           ((ServerProductConfigurationController)second.Controller).DataDir = dataDir;
           wizard.Next();
