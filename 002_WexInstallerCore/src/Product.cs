@@ -161,7 +161,7 @@ namespace WexInstaller.Core
 
     private string LogFile
     {
-      get { return Path.Combine(Path.Combine(InstallerConfiguration.HomeDir, "Logs"), Name + ".log"); }
+      get { return Path.Combine(Path.GetDirectoryName(Logger.LogFile), Name + ".log"); }
     }
 
     public List<ProductFeature> GetProductFeatures()

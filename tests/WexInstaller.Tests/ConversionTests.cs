@@ -81,7 +81,7 @@ namespace WexInstaller.Tests
       return (bool)typeof(Program).GetMethod("ConvertProducts", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
     }
 
-    private static string InstalledVersion(string upgradeCode)
+    private static string InstalledProduct(string upgradeCode)
     {
       StringBuilder code = new StringBuilder(39);
       return MsiInterop.MsiEnumRelatedProducts(upgradeCode, 0, 0, code) == MSIEnumError.Success ? code.ToString() : null;
@@ -97,8 +97,8 @@ namespace WexInstaller.Tests
         using (WizardDriver.Answer(DialogResult.Yes))
           Assert.True(ConvertProducts());
 
-        Assert.Equal("{11111111-2222-3333-4444-000000000073}", InstalledVersion(ServerUpgradeCode));
-        Assert.Equal("{11111111-2222-3333-4444-000000000074}", InstalledVersion(ConnectorUpgradeCode));
+        Assert.Equal("{11111111-2222-3333-4444-000000000073}", InstalledProduct(ServerUpgradeCode));
+        Assert.Equal("{11111111-2222-3333-4444-000000000074}", InstalledProduct(ConnectorUpgradeCode));
         Assert.Equal(Path.Combine(home, "data"), ProductManager.GetProductById("testserver-commercial").GetInstalledProductRegistryKey("DataLocation"));
         Assert.True(ProductManager.ActiveCatalog.Commercial);
       });
@@ -117,7 +117,7 @@ namespace WexInstaller.Tests
 
         Assert.False(InstallerConfiguration.Commercial);
         Assert.Equal("test", InstallerConfiguration.ActiveCatalog);
-        Assert.Equal("{11111111-2222-3333-4444-000000000071}", InstalledVersion(ServerUpgradeCode));
+        Assert.Equal("{11111111-2222-3333-4444-000000000071}", InstalledProduct(ServerUpgradeCode));
       });
     }
 
@@ -133,7 +133,7 @@ namespace WexInstaller.Tests
 
         Assert.False(InstallerConfiguration.Commercial);
         Assert.Equal("test", InstallerConfiguration.ActiveCatalog);
-        Assert.Equal("{11111111-2222-3333-4444-000000000071}", InstalledVersion(ServerUpgradeCode));
+        Assert.Equal("{11111111-2222-3333-4444-000000000071}", InstalledProduct(ServerUpgradeCode));
       });
     }
   }

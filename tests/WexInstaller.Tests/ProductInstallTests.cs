@@ -13,11 +13,7 @@ namespace WexInstaller.Tests
   public class ProductInstallTests : IDisposable
   {
     private readonly TestPackages packages = new TestPackages();
-
-    public ProductInstallTests()
-    {
-      TestHome.Create();
-    }
+    private readonly string home = TestHome.Create();
 
     public void Dispose()
     {
@@ -51,16 +47,6 @@ namespace WexInstaller.Tests
       product.Download();
       Assert.True(done.WaitOne(60000));
       return result;
-    }
-
-    private Product Installed(string version, string codeSuffix)
-    {
-      File.Copy(packages.Build(version, codeSuffix), Path.Combine(InstallerConfiguration.ProductCachePath, "testserver-" + version + ".msi"));
-      Product product = Load(version);
-      product.ProposedInstalled = true;
-      product.GetProductFeatures()[0].ProposedInstalled = true;
-      Assert.Null(Run(product, p => p.MakeChanges()).Error);
-      return product;
     }
 
     private static InstallState Feature(Product product, string feature)
@@ -98,8 +84,7 @@ namespace WexInstaller.Tests
     [Fact]
     public void InstalledProductGainsAndLosesFeatures()
     {
-      Installed("1.0.0", "000000000001");
-      Product product = Load("1.0.0");
+      Product product = packages.InstallServerAndRestart(Path.Combine(home, "data"));
       product.GetAllProductFeatures().Single(f => f.Id == "DevHeaders").ProposedInstalled = true;
       product.GetAllProductFeatures().Single(f => f.Id == "Client").ProposedInstalled = false;
       Assert.Equal(ProductState.NeedsInstall, product.CurrentState);
@@ -115,7 +100,7 @@ namespace WexInstaller.Tests
     [Fact]
     public void NewerPackageUpgradesTheInstalledProduct()
     {
-      Installed("1.0.0", "000000000001");
+      packages.InstallServerAndRestart(Path.Combine(home, "data"));
       packages.Build("1.1.0", "000000000002");
       Product product = Load("1.1.0");
       Assert.True(product.IsUpgrade);
@@ -134,7 +119,7 @@ namespace WexInstaller.Tests
     [Fact]
     public void RemovedProductLeavesNoRegistration()
     {
-      Product product = Installed("1.0.0", "000000000001");
+      Product product = packages.InstallServerAndRestart(Path.Combine(home, "data"));
       string code = product.ProductCode;
 
       ProductMSIActionCompletedEventArgs result = Run(product, p => p.Remove());
