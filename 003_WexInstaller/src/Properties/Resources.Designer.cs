@@ -148,7 +148,7 @@ namespace WexInstaller.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to All MySQL Products.
+        ///   Looks up a localized string similar to All Products.
         /// </summary>
         internal static string AllMySQLProducts {
             get {
@@ -157,7 +157,7 @@ namespace WexInstaller.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to MySQL Installer.
+        ///   Looks up a localized string similar to WexInstaller.
         /// </summary>
         internal static string AppName {
             get {
@@ -166,7 +166,7 @@ namespace WexInstaller.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to MySQL Installer - Commercial.
+        ///   Looks up a localized string similar to WexInstaller - Commercial.
         /// </summary>
         internal static string AppNameCommercial {
             get {
@@ -509,7 +509,7 @@ namespace WexInstaller.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Installed MySQL Products.
+        ///   Looks up a localized string similar to Installed Products.
         /// </summary>
         internal static string InstalledMySQLProducts {
             get {
@@ -567,7 +567,7 @@ namespace WexInstaller.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The home of MySQL: news, products, services and the community..
+        ///   Looks up a localized string similar to The home of the server: news, products, services and the community..
         /// </summary>
         internal static string MySQLDescription {
             get {
@@ -576,7 +576,7 @@ namespace WexInstaller.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Articles, forums and downloads for developers who work with MySQL..
+        ///   Looks up a localized string similar to Articles, forums and downloads for developers who work with the server..
         /// </summary>
         internal static string MySQLDevZoneDescription {
             get {
@@ -594,7 +594,7 @@ namespace WexInstaller.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The reference manual and the guides for MySQL Server and its related products..
+        ///   Looks up a localized string similar to The reference manual and the guides for the server and its related products..
         /// </summary>
         internal static string MySQLDocumentationDescription {
             get {
@@ -622,7 +622,7 @@ namespace WexInstaller.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Information on the MySQL products, editions and services..
+        ///   Looks up a localized string similar to Information on the products, editions and services..
         /// </summary>
         internal static string MySQLProductsDescription {
             get {
@@ -640,7 +640,7 @@ namespace WexInstaller.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to What is new and what has changed in the MySQL Server release you are installing..
+        ///   Looks up a localized string similar to What is new and what has changed in the the server release you are installing..
         /// </summary>
         internal static string MySQLReleaseNotesDescription {
             get {
@@ -649,7 +649,7 @@ namespace WexInstaller.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Step-by-step tutorials that help you get started with MySQL..
+        ///   Looks up a localized string similar to Step-by-step tutorials that help you get started with the server..
         /// </summary>
         internal static string MySQLTutorialsDescription {
             get {
@@ -676,7 +676,7 @@ namespace WexInstaller.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Live and recorded web seminars on MySQL technology and best practices..
+        ///   Looks up a localized string similar to Live and recorded web seminars on the server and best practices..
         /// </summary>
         internal static string MySQLWebinarsDescription {
             get {
@@ -694,7 +694,7 @@ namespace WexInstaller.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Technical white papers on deploying, tuning and scaling MySQL..
+        ///   Looks up a localized string similar to Technical white papers on deploying, tuning and scaling the server..
         /// </summary>
         internal static string MySQLWhitePappersDescription {
             get {
@@ -1070,7 +1070,7 @@ namespace WexInstaller.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Add or change features of the MySQL products installed on this computer..
+        ///   Looks up a localized string similar to Add or change features of the products installed on this computer..
         /// </summary>
         internal static string WelcomePageModifyDescriptionText {
             get {
@@ -1088,7 +1088,7 @@ namespace WexInstaller.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Remove MySQL products from this computer..
+        ///   Looks up a localized string similar to Remove products from this computer..
         /// </summary>
         internal static string WelcomePageRemoveDescriptionText {
             get {
@@ -1097,7 +1097,7 @@ namespace WexInstaller.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Remove MySQL Products.
+        ///   Looks up a localized string similar to Remove Products.
         /// </summary>
         internal static string WelcomePageRemoveLinkText {
             get {
@@ -1106,7 +1106,7 @@ namespace WexInstaller.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Check for newer versions of the installed MySQL products and install them..
+        ///   Looks up a localized string similar to Check for newer versions of the installed products and install them..
         /// </summary>
         internal static string WelcomePageUpdateCheckDescriptionText {
             get {
@@ -1124,7 +1124,7 @@ namespace WexInstaller.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Update the installed MySQL products to the versions in this installer&apos;s catalog..
+        ///   Looks up a localized string similar to Update the installed products to the versions in this installer&apos;s catalog..
         /// </summary>
         internal static string WelcomePageUpdateProductsDescriptionText {
             get {
@@ -1133,7 +1133,7 @@ namespace WexInstaller.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Update MySQL Products.
+        ///   Looks up a localized string similar to Update Products.
         /// </summary>
         internal static string WelcomePageUpdateProductsLinkText {
             get {
@@ -1162,7 +1162,7 @@ namespace WexInstaller.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Downloads, documentation and articles for MySQL Workbench, the visual tool for database design and administration..
+        ///   Looks up a localized string similar to Downloads, documentation and articles for Workbench, the visual tool for database design and administration..
         /// </summary>
         internal static string WorkBenchDescription {
             get {
