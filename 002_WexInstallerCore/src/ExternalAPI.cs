@@ -9,10 +9,11 @@ namespace WexInstaller.Core
     {
         static ManualResetEvent checkDone;
         static int updateCount;
+        static Exception downloadError;
         /// <summary>
         /// Blocks until the fresh manifest downloads, then returns how many catalog products are
-        /// upgrades. Throws if commercial support is unverified, the local manifest won't load, or
-        /// the wait exceeds timeout milliseconds.
+        /// upgrades. Throws if commercial support is unverified, the local manifest won't load, the
+        /// download fails, or the wait exceeds timeout milliseconds.
         /// </summary>
         public static int CheckForUpdates(int timeout)
         {
@@ -44,15 +45,23 @@ namespace WexInstaller.Core
             // Subscribe before queueing the download so a quick completion cannot be missed.
             ProductManager.DownloadManifestCompleted += ProductManager_DownloadManifestCompleted;
             ThreadPool.QueueUserWorkItem(DoWork, null);
-            if (!checkDone.WaitOne(timeout, true))
+            bool done = checkDone.WaitOne(timeout, true);
+            ProductManager.DownloadManifestCompleted -= ProductManager_DownloadManifestCompleted;
+            if (!done)
                 throw new Exception(WexInstaller.Core.Properties.Resources.UpdateCheckTimeoutExceeded);
+            checkDone.Close();
+            if (downloadError != null)
+                throw downloadError;
             return updateCount;
         }
 
         static void ProductManager_DownloadManifestCompleted(object sender, AsyncCompletedEventArgs ae)
         {
-            updateCount = ProductManager.ActiveCatalog.Products.ToList()
-                .Where(p => p.ReferencedProduct.IsUpgrade).Count();
+            // A failed or cancelled download leaves the catalog stale, so no count is taken from it.
+            downloadError = ae.Cancelled ? new Exception(WexInstaller.Core.Properties.Resources.UpdateCheckTimeoutExceeded) : ae.Error;
+            if (downloadError == null)
+                updateCount = ProductManager.ActiveCatalog.Products.ToList()
+                    .Where(p => p.ReferencedProduct.IsUpgrade).Count();
             // The waiting caller is released only after the count is stored.
             checkDone.Set();
         }

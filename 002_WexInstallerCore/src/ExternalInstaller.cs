@@ -38,8 +38,8 @@ namespace WexInstaller.Core
       psi.UseShellExecute = false;
       exited = false;
       Process setupProcess = Process.Start(psi);
-      setupProcess.EnableRaisingEvents = true;
       setupProcess.Exited += new EventHandler(setupProcess_Exited);
+      setupProcess.EnableRaisingEvents = true;
       // Blocks until the shared state reports done or the process exits; Finished is raised from
       // inside this call.
       Run(setupProcess, this);
@@ -105,8 +105,8 @@ namespace WexInstaller.Core
         Updated(this, c);
 
       // A listener setting Cancel aborts the chained setup; that also sends EndInstallation
-      // through this method again.
-      if (c.Cancel)
+      // through this method again, which is not aborted once more.
+      if (c.Cancel && c.Action != ChainedInstallerAction.EndInstallation)
         Abort();
     }
   }

@@ -17,9 +17,9 @@ namespace WexInstaller.Core
             // Open database
             string packageMsiPath = InstallerConfiguration.ProductCachePath + package.FileName;
             UIntPtr phDatabase;
-            // Mode 2 opens the database in transacted mode, so no edit reaches the cached file
+            // Mode 1 opens the database in transacted mode, so no edit reaches the cached file
             // until MsiDatabaseCommit succeeds.
-            const int accessMode = 2;
+            const int accessMode = 1;
             uint err = (uint)MsiInterop.MsiOpenDatabase(packageMsiPath, (IntPtr)accessMode, out phDatabase);
             if (err != (uint)MSIEnumError.Success)
             {
@@ -84,9 +84,13 @@ namespace WexInstaller.Core
                 return false;
             }
 
-            // Throws on a null or malformed version rather than returning false. For example,
-            // "5.6.24" gives the lowest version "5.6.0".
-            Version v = Version.Parse(packageThisVersion);
+            // A null or malformed version fails the conversion. For example, "5.6.24" gives the
+            // lowest version "5.6.0".
+            Version v;
+            if (!Version.TryParse(packageThisVersion, out v))
+            {
+                return false;
+            }
             string lowest = String.Format("{0}.{1}.0", v.Major, v.Minor);
             if (!IsSafeLiteral(productUpgradeId))
             {

@@ -46,6 +46,7 @@ namespace WexInstaller.Core
     public void Run(Process process, IProgressObserver observer)
     {
       AutoResetEvent processEvent = new AutoResetEvent(false);
+      processEvent.SafeWaitHandle.Close();
       // ownsHandle is false because the Process object still owns its handle.
       processEvent.SafeWaitHandle = new SafeWaitHandle(process.Handle, false);
       EventWaitHandle[] processAndEvent = { processEvent, EventHandle};
@@ -67,6 +68,7 @@ namespace WexInstaller.Core
                 observer.Finished(Win32.HRESULT.E_FAIL);
               else
                 observer.Finished(Result);
+              processEvent.Close();
               return;
             }
             break;
@@ -76,6 +78,7 @@ namespace WexInstaller.Core
         }
       }
       observer.Finished(Result);
+      processEvent.Close();
     }
   }
 }

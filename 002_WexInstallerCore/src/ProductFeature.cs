@@ -128,7 +128,7 @@ namespace WexInstaller.Core
 
 			foreach (ProductFeature feature in Features)
 			{
-				totalSize += feature.SizeEstimate;
+				totalSize += feature.GetInstallationSizeEstimate();
 			}
 
 			totalSize += SizeEstimate;

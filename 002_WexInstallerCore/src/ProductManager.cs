@@ -216,6 +216,7 @@ namespace WexInstaller.Core
 						Logger.LogError(string.Format("Could not find referenced product for {0}", cprod.ProductId));
 					}
 				}
+				cat.Products.RemoveAll(cprod => cprod.ReferencedProduct == null);
 			}
 
 
@@ -592,6 +593,8 @@ namespace WexInstaller.Core
 
 			wc = new WebClient();
 
+			if (downloadMonitor != null)
+				downloadMonitor.Dispose();
 			downloadMonitor = new System.Threading.Timer(downloadMonitorCallback, null, InstallerConfiguration.UpdateTimeoutMilliseconds, Timeout.Infinite);
 
 

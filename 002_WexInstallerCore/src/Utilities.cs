@@ -21,7 +21,7 @@ namespace WexInstaller.Core
     {
       get
       {
-        var control = new Control();
+        using (var control = new Control())
         using (var g = control.CreateGraphics())
         {
           return (int)g.DpiX;
@@ -217,8 +217,8 @@ namespace WexInstaller.Core
 
       FileVersionInfo v = FileVersionInfo.GetVersionInfo(fullFile);
 
-      // The Version constructor throws when the file has no parsable FileVersion string.
-      return new Version(v.FileVersion);
+      // The numeric parts are read, as the FileVersion string may carry build text or be missing.
+      return new Version(v.FileMajorPart, v.FileMinorPart, v.FileBuildPart, v.FilePrivatePart);
     }
 
     /// <summary>
@@ -261,13 +261,17 @@ namespace WexInstaller.Core
       if (version == 10)
       {
         // These are the compact, unbraced product GUID forms that are used as key names under
-        // Installer\Products. They serve as the fallback probe for version 10 only.
+        // Installer\Products.
         if (architecture == PackageArchitecture.X64)
           prodCode = "FAA8C7C1D61A8E23985E6F1D56EDB0EC";
         else
           prodCode = "304DE9D5ED490AB31B6D174FDB4A216E";
       }
-      // For version 9 the braced code from above is kept and is also probed here as a key name.
+      else
+      {
+        // For version 9 the compact form of the code from above is probed.
+        prodCode = "41A387AA3A7A33D3590FA953D1350011";
+      }
       if (prodCode.Length > 0)
       {
         Logger.LogInformation("No redistributable package found. Probing registry now.");
@@ -335,9 +339,13 @@ namespace WexInstaller.Core
       {
         RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);
         regKey = baseKey.OpenSubKey(@"SOFTWARE\Microsoft\VSTO Runtime Setup\v4R");
+        baseKey.Close();
       }
       if (regKey != null)
+      {
         isInstalled = !String.IsNullOrEmpty(regKey.GetValue("VSTORFeature_CLR40", String.Empty).ToString());
+        regKey.Close();
+      }
       return isInstalled;
     }
     
@@ -346,11 +354,13 @@ namespace WexInstaller.Core
     {
       bool isInstalled = false;
       string keyPath = string.Format(@"SOFTWARE\Python\PythonCore\{0}\InstallPath", version);
-      isInstalled = (Registry.LocalMachine.OpenSubKey(keyPath) != null) ? true : false;
+      using (RegistryKey key = Registry.LocalMachine.OpenSubKey(keyPath))
+        isInstalled = (key != null) ? true : false;
       if (!isInstalled && MySQL.Utilities.SysUtils.Win32.Is64BitOS())
       {
-        RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);
-        isInstalled = (baseKey.OpenSubKey(keyPath) != null) ? true : false;
+        using (RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32))
+        using (RegistryKey key = baseKey.OpenSubKey(keyPath))
+          isInstalled = (key != null) ? true : false;
       }
       return isInstalled;
     }
@@ -365,9 +375,13 @@ namespace WexInstaller.Core
       {
         RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);
         regKey = baseKey.OpenSubKey(regPath);
+        baseKey.Close();
       }
       if (regKey != null)
+      {
         isInstalled = !String.IsNullOrEmpty(regKey.GetValue("EnvironmentDirectory", String.Empty).ToString());
+        regKey.Close();
+      }
       return isInstalled;
     }
 

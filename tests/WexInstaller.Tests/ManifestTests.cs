@@ -53,6 +53,17 @@ namespace WexInstaller.Tests
     }
 
     [Fact]
+    public void CatalogEntryOfAProductThatNoCategoryHoldsIsLeftOut()
+    {
+      TestHome.Create();
+      File.WriteAllText(InstallerConfiguration.ProductsManifest, Manifest(1, 1, "<ProductCategory name='Server'>" + Product("a", "1.0") + "</ProductCategory>", "gone", "a"));
+
+      Assert.True(ProductManager.Load(false));
+
+      Assert.Equal("a", ProductManager.ActiveCatalog.Products.Single().ReferencedProduct.Name);
+    }
+
+    [Fact]
     public void ManifestOfANewerFormatIsTakenAsItIs()
     {
       TestHome.Create();

@@ -120,7 +120,7 @@ namespace WexInstaller.Tests
     }
 
     [Fact]
-    public void ExternalCheckRefusesAnUnverifiedCommercialEditionABadManifestAndALateAnswer()
+    public void ExternalCheckRefusesAnUnverifiedCommercialEditionABadManifestAFailedDownloadAndALateAnswer()
     {
       WizardDriver.OnUiThread(() =>
       {
@@ -131,6 +131,9 @@ namespace WexInstaller.Tests
         File.WriteAllText(InstallerConfiguration.ProductsManifest, "<ProductManifest");
         using (WizardDriver.Answer(DialogResult.OK))
           Assert.Contains("Could not load manifest", Assert.Throws<Exception>(() => ExternalAPI.CheckForUpdates(1000)).Message);
+
+        File.WriteAllText(InstallerConfiguration.ProductsManifest, packages.Manifest("1.0.0", 1));
+        Assert.Throws<WebException>(() => ExternalAPI.CheckForUpdates(30000));
 
         TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
         silent.Start();
