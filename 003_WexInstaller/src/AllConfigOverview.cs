@@ -168,6 +168,7 @@ namespace WexInstaller
         {
           int i = productList.Items.IndexOf(configuringItem);
           configuringItem.StateImageIndex = 2;
+          lastError.ForeColor = Color.Red;
           lastError.Text = string.Format("Last Error: {0}", e.Details);
           ProductManager.ConfigurationErrors.Add(e.Details);
           SetLineColor(configuringItem, Color.Red);
@@ -196,6 +197,7 @@ namespace WexInstaller
           }
           productList.ShowProgressBar = false;
           (configuringItem.Tag as Product).Controller.Configured -= configuringItemHandler;
+          (configuringItem.Tag as Product).Controller.TimeOutOccurred -= ConfigureTimeOutOccurring;
           configuringItemHandler = null;
 
           // The next row becomes current and gets its pages. After the last row, configuringItem

@@ -96,6 +96,7 @@ namespace WexInstaller
                 // Add any additional requirement checks //
                 // after the comment in each section.    //
                 ///////////////////////////////////////////
+                bool hadRequirements = hasRequirements;
                 hasRequirements = true;
 
                 if (requirement.Type == RequirementType.DotNetFramework40Client)
@@ -144,7 +145,7 @@ namespace WexInstaller
                 }
                 else
                 {
-                  hasRequirements = false;
+                  hasRequirements = hadRequirements;
                   Logger.LogError(string.Format("Invalid package requirement specified:\n\tProduct: {0}, Requirement: {1}", product.TitleWithVersionAndArchitecture, requirement.Description));
                 }
 

@@ -178,6 +178,8 @@ namespace WexInstaller
         else if(this.currentStep == ConvertStep.Install)
           overallProgress += 100;
       }
+      else if(this.currentStep == ConvertStep.Install)
+        overallProgress += 100;
       convertProgressBar.Value = overallProgress;
     }
 

@@ -282,7 +282,7 @@ namespace WexInstaller
         for (int j = i; ++j < proposedInstallation.Count; )
         {
           Product p2 = proposedInstallation[j];
-          if (!p2.Installed || !p2.ProposedInstalled)
+          if (!p2.Installed && !p2.ProposedInstalled)
             continue;
 
           ServerProductConfigurationController config2 = p2.Controller as ServerProductConfigurationController;
@@ -381,6 +381,9 @@ namespace WexInstaller
 
     private void catalogList_SelectedIndexChanged(object sender, EventArgs e)
     {
+      // Clearing the list on a later activation reports index -1.
+      if (catalogList.SelectedIndex < 0)
+        return;
       CatalogState catalogState = catalogList.Items[catalogList.SelectedIndex] as CatalogState;
       if (catalogState.catalog == null)
         ProductManager.ActiveCatalog = null;

@@ -233,6 +233,9 @@ namespace WexInstaller
 				{
                     ProductManager.DownloadStarted = true;
 
+					// Removed first, so a page run again listens once.
+					product.DownloadProductProgressChanged -= this.DownloadProductProgressChanged;
+					product.DownloadProductCompleted -= this.DownloadProductCompleted;
 					product.DownloadProductProgressChanged += this.DownloadProductProgressChanged;
 					product.DownloadProductCompleted += this.DownloadProductCompleted;
 
@@ -378,6 +381,8 @@ namespace WexInstaller
 					this.productList.ShowProgressBar = true;
 					this.productList.ProgressBar.Value = 0;
 
+					product.ProductMSIActionProgressChanged -= this.ProductMSIActionProgressChanged;
+					product.ProductMSIActionCompleted -= this.ProductMSIActionCompleted;
 					product.ProductMSIActionProgressChanged += this.ProductMSIActionProgressChanged;
 					product.ProductMSIActionCompleted += this.ProductMSIActionCompleted;
 
@@ -470,8 +475,14 @@ namespace WexInstaller
 
 			lock (this)
 			{
-				// Each completion either starts the next install or, at zero, finishes the page.
+				// Each completion either starts the next install or, at zero, finishes the page. A
+				// cancelled install ends the chain.
 				this.leftToInstall--;
+
+				if (pe.Cancelled)
+				{
+					return;
+				}
 
 				if (this.leftToInstall > 0)
 				{

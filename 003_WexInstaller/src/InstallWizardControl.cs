@@ -343,6 +343,7 @@ namespace WexInstaller {
     /// </summary>
     protected override void Dispose(bool disposing) {
       if (disposing) {
+        InstallerPanel.StatusChanged -= statusChanged;
         if (components != null) {
           components.Dispose();
         }

@@ -148,7 +148,7 @@ namespace WexInstaller
 
           ProductState state;
           if (bWorkbenchCanRun && oneServer55 && oneServer56)
-            break;
+            continue;
 
           state = prod.CurrentState;
           if (prod.Name.StartsWith("workbench-win32"))

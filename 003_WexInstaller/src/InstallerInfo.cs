@@ -47,8 +47,8 @@ namespace WexInstaller
                     reader.Close();
 
                     UTF8Encoding encoding = new UTF8Encoding();
-                    // The whole XML text is sent as a single form field named info.
-                    byte[] buffer = encoding.GetBytes("info=" + content);
+                    // The whole XML text is sent, escaped, as a single form field named info.
+                    byte[] buffer = encoding.GetBytes("info=" + Uri.EscapeDataString(content));
 
                     string url = ProductManager.Manifest.CollectorUrl;
                     if (string.IsNullOrEmpty(url))
@@ -101,7 +101,7 @@ namespace WexInstaller
         [XmlAttribute("installation-date")]
         public string InstallationDate
         {
-            get { return DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss"); }
+            get { return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"); }
             // Here and below, the empty setters exist because XmlSerializer writes only public
             // properties that have both get and set. Any value assigned to them is discarded.
             set { }

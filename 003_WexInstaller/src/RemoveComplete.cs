@@ -92,7 +92,7 @@ namespace WexInstaller
       }
 
       // If we don't have anything left to do then change the caption
-      if (!removeData.Enabled && !uninstallApp.Enabled)
+      if (!removeData.Enabled && !uninstallApp.Enabled && !removeMemAgentFiles.Enabled)
         captionLabel.Text = Properties.Resources.RemovalFinishedTitle;      
       base.Activate();
     }
@@ -142,6 +142,7 @@ namespace WexInstaller
             StartInfo = { FileName = "msiexec.exe", WorkingDirectory = Path.GetTempPath(), Arguments = args }
           };
           proc.Start();
+          proc.Dispose();
         }
         catch (Exception ex)
         {
@@ -160,6 +161,7 @@ namespace WexInstaller
             StartInfo = { FileName = "shutdown", Arguments = "/r /t 0" }
           };
           proc.Start();
+          proc.Dispose();
         }
         catch (Exception ex)
         {

@@ -63,6 +63,8 @@ namespace WexInstaller
         {
           connectionIcon.Image = Resources.ActionError;
           // executed is already true here, so the next click advances without retrying the check.
+          nextOk = true;
+          SignalChange();
           return false;
         }
         connectionIcon.Image = Resources.ActionDone;
@@ -265,6 +267,8 @@ namespace WexInstaller
 
     void ProductManager_DownloadManifestCompleted(object sender, AsyncCompletedEventArgs e)
     {
+      // Each check listens for its own download only.
+      ProductManager.DownloadManifestCompleted -= ProductManager_DownloadManifestCompleted;
       nextOk = true;
       if (!e.Cancelled && e.Error == null)
       {
@@ -275,6 +279,9 @@ namespace WexInstaller
           // Closes the first open form to end the installer. This happens after a newer installer
           // has been launched or after a required format update was reported.
           Application.OpenForms[0].Close();
+          // A closed installer has no page left to update.
+          if (IsDisposed)
+            return;
         }
         if (InstallerConfiguration.Commercial)
         {
@@ -288,10 +295,6 @@ namespace WexInstaller
         }
         directionLabel.ForeColor = System.Drawing.Color.Green;
         directionLabel.Text = Resources.UpdatePageDownloadSucceeded;
-        if (CheckForUpdate())
-        {
-          Application.OpenForms[0].Close();
-        }
       }
       else
       {

@@ -1,6 +1,8 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using WexInstaller.Core;
 using Xunit;
@@ -89,6 +91,70 @@ namespace WexInstaller.Tests
     }
 
     [Fact]
+    public void CustomFeatureSelectionShowsASubfeatureWithoutComponentsAndRefusesTwoNewServersOnOneDataFolder()
+    {
+      WizardDriver.OnUiThread(() =>
+      {
+        File.WriteAllText(InstallerConfiguration.ProductsManifest, packages.Manifest("1.0.0", 1).Replace("title='Client' hasComponents='1'", "title='Client'"));
+        Assert.True(ProductManager.Load(true));
+        Product server = ProductManager.GetProductById("testserver");
+        Product second = ProductManager.GetProductById("testserver2");
+        int asked = 0;
+
+        using (WizardDriver.OnModal(box => { asked++; box.DialogResult = DialogResult.No; }))
+        using (MainForm form = new MainForm(false))
+        {
+          WizardDriver wizard = StartInstall(form);
+          wizard.Find<TextBox>("installPathEdit").Text = home;
+          wizard.Panel.Controls.Find("setupTypePanel", true).Single().Controls.OfType<RadioButton>().Single(r => r.Text == "Custom").PerformClick();
+          wizard.NextTo<FeatureSelection>();
+
+          TreeView tree = wizard.Find<TreeView>("featureTree");
+          tree.SelectedNode = tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Single(n => n.Tag == server);
+          Assert.Contains("Server", wizard.Find<TreeView>("featureList").Nodes.Cast<TreeNode>().Select(n => n.Text));
+
+          server.ProposedInstalled = second.ProposedInstalled = true;
+          ((ServerProductConfigurationController)server.Controller).DataDir = Path.Combine(home, "data");
+          ((ServerProductConfigurationController)second.Controller).DataDir = Path.Combine(home, "data");
+          wizard.Next();
+          WizardDriver.Until(() => asked > 0);
+          Application.DoEvents();
+          Assert.IsType<FeatureSelection>(wizard.Panel);
+          form.Hide();
+        }
+      });
+    }
+
+    [Fact]
+    public void ClickOnACategoryBesideAProductAwaitingAManualRequirementTurnsItsProductsOn()
+    {
+      WizardDriver.OnUiThread(() =>
+      {
+        File.WriteAllText(InstallerConfiguration.ProductsManifest, packages.Manifest("1.0.0", 1, "<Requirement type='Python27' description='Python' />"));
+        Assert.True(ProductManager.Load(true));
+        Product second = ProductManager.GetProductById("testserver2");
+
+        using (MainForm form = new MainForm(false))
+        {
+          WizardDriver wizard = StartInstall(form);
+          wizard.Find<TextBox>("installPathEdit").Text = home;
+          wizard.Panel.Controls.Find("setupTypePanel", true).Single().Controls.OfType<RadioButton>().Single(r => r.Text == "Custom").PerformClick();
+          wizard.NextTo<FeatureSelection>();
+          second.ProposedInstalled = true;
+          second.GetAllProductFeatures().ForEach(f => f.ProposedInstalled = true);
+          TreeView tree = wizard.Find<TreeView>("featureTree");
+          tree.Refresh();
+
+          TreeNode category = tree.Nodes.Cast<TreeNode>().Single(n => n.Tag is ProductCategory);
+          typeof(TreeView).GetMethod("OnNodeMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { new TreeNodeMouseClickEventArgs(category, MouseButtons.Left, 1, 14, category.Bounds.Top + tree.ItemHeight / 2) });
+
+          Assert.True(second.ProposedInstalled);
+          form.Hide();
+        }
+      });
+    }
+
+    [Fact]
     public void RequirementWithAPackageIsDownloadedAndInstalled()
     {
       WizardDriver.OnUiThread(() =>
@@ -114,6 +180,33 @@ namespace WexInstaller.Tests
         }
 
         Assert.True(Utilities.IsVCRuntimeInstalled(10, PackageArchitecture.X64));
+      });
+    }
+
+    [Fact]
+    public void RequirementWhosePackageFailsToInstallStopsTheWizard()
+    {
+      WizardDriver.OnUiThread(() =>
+      {
+        File.WriteAllText(Path.Combine(packages.Folder, "broken.msi"), "not a package");
+        string requirement = string.Format("<Requirement type='VCRuntime100' description='Runtime' location='{0}broken.msi' size='13' />", packages.Url);
+        File.WriteAllText(InstallerConfiguration.ProductsManifest, packages.Manifest("1.0.0", 1, requirement));
+        Assert.True(ProductManager.Load(true));
+
+        using (MainForm form = new MainForm(false))
+        {
+          WizardDriver wizard = StartInstall(form);
+          wizard.Find<TextBox>("installPathEdit").Text = home;
+          wizard.NextTo<CheckRequirements>();
+          Label task = wizard.Find<Label>("taskLabel");
+          wizard.Next();
+          WizardDriver.Until(() => task.ForeColor == Color.Red || wizard.NextButton.Enabled);
+          Application.DoEvents();
+
+          Assert.Equal(Color.Red, task.ForeColor);
+          Assert.False(wizard.NextButton.Enabled);
+          form.Hide();
+        }
       });
     }
   }

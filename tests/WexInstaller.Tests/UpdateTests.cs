@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -58,6 +59,64 @@ namespace WexInstaller.Tests
         }
 
         Assert.Equal("1.1.0", InstalledVersion(NewerCode));
+      });
+    }
+
+    [Fact]
+    public void UpdateCheckRunAgainOffersANewerInstallerOnce()
+    {
+      WizardDriver.OnUiThread(() =>
+      {
+        packages.Configure(false);
+        packages.InstallServerAndRestart(Path.Combine(home, "data"));
+        packages.ServeNewerServer();
+        HashSet<Form> boxes = new HashSet<Form>();
+        string updater = Path.Combine(Path.GetDirectoryName(typeof(ProductManager).Assembly.Location), "WexInstallerUpdater.exe");
+        File.WriteAllText(updater, string.Empty);
+
+        using (WizardDriver.OnModal(box => { boxes.Add(box); box.DialogResult = DialogResult.No; }))
+        using (MainForm form = new MainForm(false))
+        {
+          form.Show();
+          form.DoUpdate();
+          WizardDriver wizard = new WizardDriver(form);
+          wizard.Next();
+          WizardDriver.Until(() => wizard.Find<ListView>("productList").Items.Count == 1 && wizard.NextButton.Enabled);
+          form.Controls.Find("Back", true).Cast<Button>().Single().PerformClick();
+
+          File.WriteAllText(Path.Combine(packages.Folder, "products.xml"), packages.Manifest("1.1.0", 3).Replace("<ProductCatalogs>", "<UpdateVersion>99.0</UpdateVersion><ProductCatalogs>"));
+          form.DoUpdate();
+          wizard.Find<CheckBox>("skipUpdates").Checked = false;
+          wizard.Next();
+          WizardDriver.Until(() => boxes.Count > 0 && wizard.NextButton.Enabled);
+          Application.DoEvents();
+          form.Hide();
+        }
+        File.Delete(updater);
+
+        Assert.Equal("Installer Update Available", boxes.Single().Text);
+      });
+    }
+
+    [Fact]
+    public void UpdateCheckWithAnUnknownHostLetsTheUserGoOn()
+    {
+      WizardDriver.OnUiThread(() =>
+      {
+        packages.Configure(false, "http://wex-update-host.invalid/products.xml");
+        packages.InstallServerAndRestart(Path.Combine(home, "data"));
+
+        using (MainForm form = new MainForm(false))
+        {
+          form.Show();
+          form.DoUpdate();
+          WizardDriver wizard = new WizardDriver(form);
+          wizard.Next();
+          Application.DoEvents();
+
+          Assert.True(wizard.NextButton.Enabled);
+          form.Hide();
+        }
       });
     }
 

@@ -121,7 +121,7 @@ namespace WexInstaller.Controls
         foreach (ProductFeature spf in psf.Features)
         {
           if (spf.Display == "0") continue;
-          if (spf.HasComponents.Length > 0)
+          if (spf.HasComponents != null && spf.HasComponents.Length > 0)
           {
             TreeNode n2 = featureList.Nodes.Add(spf.Title);
             n2.Tag = spf;

@@ -95,10 +95,10 @@ namespace WexInstaller.Controls
         foreach (TreeNode childNode in node.Nodes)
         {
           Product product = childNode.Tag as Product;
-          // Each product with a pending manual requirement flips the choice once, so an odd count
-          // of such products reverses it. Assumes every child Tag is a Product.
+          // A product with a pending manual requirement keeps the category short of checked, so
+          // the other products are turned on. Assumes every child Tag is a Product.
           if (product.GetProductRequirements().Any(r => r.IsPendingManualInstallation))
-            newState = !newState;
+            newState = true;
         }
         foreach (TreeNode childNode in node.Nodes)
         {
@@ -437,6 +437,7 @@ namespace WexInstaller.Controls
       {
         e.Graphics.DrawString(e.Node.Text, Font, brush, textRect, sf);
       }
+      sf.Dispose();
     }
 
     private void DrawState(DrawTreeNodeEventArgs e, Rectangle r, bool disabled)
@@ -455,6 +456,7 @@ namespace WexInstaller.Controls
           ImageAttributes attributes = new ImageAttributes();
           attributes.SetColorMatrix(grayScaleMatrix);
           e.Graphics.DrawImage(icon, new Rectangle(left + 32, top, icon.Width, icon.Height), 0, 0, icon.Width, icon.Height, GraphicsUnit.Pixel, attributes);
+          attributes.Dispose();
         }
       }
     }
