@@ -377,14 +377,19 @@ namespace WexInstaller
       catch (Exception exception)
       {
         Logger.LogError(exception.Message);
+        nextOk = true;
         DoRequirementsChecks();
       }
     }
 
     void DownloadProgress(object sender, DownloadProgressChangedEventArgs e)
     {
-      requirementsList.ProgressBar.Maximum = (int)e.TotalBytesToReceive;
-      requirementsList.ProgressBar.Value = (int)e.BytesReceived;
+      // A server that sends no length reports a total of -1.
+      if (e.TotalBytesToReceive > 0)
+      {
+        requirementsList.ProgressBar.Maximum = (int)e.TotalBytesToReceive;
+        requirementsList.ProgressBar.Value = (int)e.BytesReceived;
+      }
       Update();
     }
 

@@ -313,8 +313,10 @@ namespace WexInstaller
             {
               config.DataDir = browserDialog.SelectedPath;
               config.Initialize(false);
+              browserDialog.Dispose();
               continue; // Confirm that the DataDirs are different...
             }
+            browserDialog.Dispose();
           }
 
           // Answering No, cancelling the browser or keeping the same path all return false, which

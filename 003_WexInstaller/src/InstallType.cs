@@ -351,6 +351,7 @@ namespace WexInstaller
         // folder again.
         DoSanityChecks();
       }
+      dialog.Dispose();
     }
 
     private void pathChanged(object sender, EventArgs e)

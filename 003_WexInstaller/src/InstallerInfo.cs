@@ -31,11 +31,10 @@ namespace WexInstaller
             try
             {
                 XmlSerializer writer = new XmlSerializer(typeof(InstallerInfo));
-                TextWriter textWriter = new StreamWriter(sqlConfigPath);
-                writer.Serialize(textWriter, singleton);
                 // The writer is closed before the file is read back, so the posted body is exactly
                 // the saved file.
-                textWriter.Close();
+                using (TextWriter textWriter = new StreamWriter(sqlConfigPath))
+                    writer.Serialize(textWriter, singleton);
 
                 if (doSend)
                 {

@@ -165,6 +165,9 @@ namespace WexInstaller.Core
 
                 bounds.X += icon.Width + 9;
                 bounds.Width -= icon.Width + 9;
+                // The ghosted copy is made for this paint alone.
+                if (icon != p.SmallIcon)
+                  icon.Dispose();
               }
             }
           }
@@ -222,6 +225,7 @@ namespace WexInstaller.Core
               useFont.Dispose();
             }
           }        
+          format.Dispose();
         }
 
         protected override void OnMouseHover(EventArgs e)
