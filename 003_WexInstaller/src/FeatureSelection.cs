@@ -379,6 +379,7 @@ namespace WexInstaller
       // catalogs that need a download.
       Brush brush = selected ? Brushes.White : (state.NeedsDownload ? Brushes.MediumSeaGreen : Brushes.LightGray);
       e.Graphics.DrawString(state.SubText, e.Font, brush, bounds, format);
+      format.Dispose();
     }
 
     private void catalogList_SelectedIndexChanged(object sender, EventArgs e)
