@@ -30,6 +30,15 @@ namespace WexInstaller.Tests
       return wizard;
     }
 
+    private WizardDriver StartCustom(MainForm form)
+    {
+      WizardDriver wizard = StartInstall(form);
+      wizard.Find<TextBox>("installPathEdit").Text = home;
+      wizard.Panel.Controls.Find("setupTypePanel", true).Single().Controls.OfType<RadioButton>().Single(r => r.Text == "Custom").PerformClick();
+      wizard.NextTo<FeatureSelection>();
+      return wizard;
+    }
+
     [Fact]
     public void InstallWizardDownloadsInstallsAndConfiguresTheServer()
     {
@@ -104,10 +113,7 @@ namespace WexInstaller.Tests
         using (WizardDriver.OnModal(box => { asked++; box.DialogResult = DialogResult.No; }))
         using (MainForm form = new MainForm(false))
         {
-          WizardDriver wizard = StartInstall(form);
-          wizard.Find<TextBox>("installPathEdit").Text = home;
-          wizard.Panel.Controls.Find("setupTypePanel", true).Single().Controls.OfType<RadioButton>().Single(r => r.Text == "Custom").PerformClick();
-          wizard.NextTo<FeatureSelection>();
+          WizardDriver wizard = StartCustom(form);
 
           TreeView tree = wizard.Find<TreeView>("featureTree");
           tree.SelectedNode = tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Single(n => n.Tag == server);
@@ -136,10 +142,7 @@ namespace WexInstaller.Tests
 
         using (MainForm form = new MainForm(false))
         {
-          WizardDriver wizard = StartInstall(form);
-          wizard.Find<TextBox>("installPathEdit").Text = home;
-          wizard.Panel.Controls.Find("setupTypePanel", true).Single().Controls.OfType<RadioButton>().Single(r => r.Text == "Custom").PerformClick();
-          wizard.NextTo<FeatureSelection>();
+          WizardDriver wizard = StartCustom(form);
           second.ProposedInstalled = true;
           second.GetAllProductFeatures().ForEach(f => f.ProposedInstalled = true);
           TreeView tree = wizard.Find<TreeView>("featureTree");
