@@ -3,7 +3,7 @@ namespace WexInstaller.Core
     public enum MsiInstallFeatureAttribute
     {
         /// <summary>
-        /// 0x1f = 1|2|4|8|16, every flag below except NounSupportedAdvertise (0x20).
+        /// 0x1f = 1|2|4|8|16, every flag below except NoUnsupportedAdvertise (0x20).
         /// </summary>
         All = 0x1f,
         DisallowAdvertise = 0x10,
@@ -12,7 +12,7 @@ namespace WexInstaller.Core
         FavorSource = 2,
         FollowParent = 4,
         Hidden = 0,
-        NounSupportedAdvertise = 0x20
+        NoUnsupportedAdvertise = 0x20
     }
 
     public enum PackageArchitecture

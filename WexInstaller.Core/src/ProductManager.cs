@@ -420,9 +420,9 @@ namespace WexInstaller.Core
 								//Find the greater version of the same product between both manifests, keep it
 								//in the primary manifest and remove the product from the Temp manifest.
 								Version currentVersion = new Version(primaryProdCat.Products[currentProductIndex].Version);
-								Version primaryVersion = new Version(sameProduct.Version);
+								Version tempVersion = new Version(sameProduct.Version);
 
-								if (currentVersion < primaryVersion)
+								if (currentVersion < tempVersion)
 								{
 									primaryProdCat.Products[currentProductIndex] = sameProduct;
 								}
@@ -630,7 +630,7 @@ namespace WexInstaller.Core
 		{
 			if (!e.Cancelled && e.Error == null)
 			{
-				Logger.LogInformation(string.Format("Successfully downloaded product manifest from {0}.", (string)e.UserState));
+				Logger.LogInformation(string.Format("Successfully downloaded product manifest from {0}.", e.UserState));
 
 				Load(true);
 				updateURLIndex = 0;
@@ -642,7 +642,7 @@ namespace WexInstaller.Core
 			}
 			else
 			{
-				Logger.LogError(string.Format("Failed to download new product manifest from {0}.", (string)e.UserState));
+				Logger.LogError(string.Format("Failed to download new product manifest from {0}.", e.UserState));
 
 				if (updateURLIndex < (InstallerConfiguration.UpdateURLs.Count - 1))
 				{
