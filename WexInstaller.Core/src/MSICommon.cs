@@ -20,8 +20,8 @@ namespace WexInstaller.Core
             // Mode 1 opens the database in transacted mode, so no edit reaches the cached file
             // until MsiDatabaseCommit succeeds.
             const int accessMode = 1;
-            uint err = (uint)MsiInterop.MsiOpenDatabase(packageMsiPath, (IntPtr)accessMode, out phDatabase);
-            if (err != (uint)MSIEnumError.Success)
+            MSIEnumError err = MsiInterop.MsiOpenDatabase(packageMsiPath, (IntPtr)accessMode, out phDatabase);
+            if (err != MSIEnumError.Success)
             {
                 // The handle was never opened here, so there is nothing to close.
                 return false;
@@ -41,7 +41,7 @@ namespace WexInstaller.Core
 
             // Commit only after every step succeeded. Otherwise closing the handle drops the
             // partial edits.
-            if (success && (uint)MsiInterop.MsiDatabaseCommit(phDatabase) != (uint)MSIEnumError.Success)
+            if (success && MsiInterop.MsiDatabaseCommit(phDatabase) != MSIEnumError.Success)
             {
                 success = false;
             }
@@ -102,8 +102,7 @@ namespace WexInstaller.Core
                 "INSERT INTO `Upgrade` (`UpgradeCode`, `VersionMin`, `VersionMax`, `Language`, `Attributes`, `ActionProperty`) " +
                 "VALUES ('{0}', '{1}', '{2}', NULL, 769, 'OLDERVERSIONBEINGUPGRADED')", productUpgradeId, lowest, packageThisVersion);
 
-            bool success = ExecuteSQL(db, insertSQL);
-            return success;
+            return ExecuteSQL(db, insertSQL);
         }
     }
 }

@@ -30,7 +30,7 @@ namespace WexInstaller.Core
         public string CurrentItemStep;
         public byte DownloadProgressSoFar;
         public byte InstallProgressSoFar;
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst=0x105)]
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst=261)]
         public string EventName;
     }
 }

@@ -21,12 +21,12 @@ namespace WexInstaller.Core
 
 		public bool IsFull
 		{
-			get { return (Flag == 0x40); }
+			get { return (Flag == (int)SetupTypeFlag.Full); }
 		}
 
 		public bool IsCustom
 		{
-			get { return (Flag == 0x80); }
+			get { return (Flag == (int)SetupTypeFlag.Custom); }
 		}
 
 		public bool Includes(CatalogProduct product)

@@ -253,7 +253,7 @@ namespace WexInstaller.Core
       Logger.LogInformation("Checking VC++ runtime installation: " + prodCode);
       // First, asks MSI for any product related to the code. A result of 0 means one was found.
       MSIEnumError res = MsiInterop.MsiEnumRelatedProducts(prodCode, 0, 0, sb);
-      if (res == 0)
+      if (res == MSIEnumError.Success)
         return true;
 
       // check for the existence of the Visual C++ runtime redistributable package
@@ -316,7 +316,7 @@ namespace WexInstaller.Core
       foreach (var kvp in componentIds)
       {
         // The buffer size is passed by reference and is reset before each component is located.
-        var bufSize = (uint)300;
+        uint bufSize = 300;
         StringBuilder builder = new StringBuilder((int)bufSize);
         var state = MsiInterop.MsiLocateComponent(kvp.Value, builder, ref bufSize);
         if (state == InstallState.Local)
