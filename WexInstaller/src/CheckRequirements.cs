@@ -90,7 +90,7 @@ namespace WexInstaller
             {
               foreach (PackageRequirement requirement in package.Requirements)
               {
-                bool requirementMet = false;
+                bool requirementMissing = false;
 
                 ///////////////////////////////////////////
                 // Add any additional requirement checks //
@@ -101,23 +101,23 @@ namespace WexInstaller
 
                 if (requirement.Type == RequirementType.DotNetFramework40Client)
                 {
-                  requirementMet = Utilities.GetDotNet4ClientVersion().Major < 4;
-                  if (requirementMet)
+                  requirementMissing = Utilities.GetDotNet4ClientVersion().Major < 4;
+                  if (requirementMissing)
                   {
-                    requirementMet = Utilities.GetDotNet4FullVersion().Major < 4;
+                    requirementMissing = Utilities.GetDotNet4FullVersion().Major < 4;
                   }
                 }
                 else if (requirement.Type == RequirementType.DotNetFramework40Full)
                 {
-                  requirementMet = Utilities.GetDotNet4FullVersion().Major < 4;
+                  requirementMissing = Utilities.GetDotNet4FullVersion().Major < 4;
                 }
                 else if (requirement.Type == RequirementType.VCRuntime100)
                 {
-                  requirementMet = !Utilities.IsVCRuntimeInstalled(10, package.Architecture);
+                  requirementMissing = !Utilities.IsVCRuntimeInstalled(10, package.Architecture);
                 }
                 else if (requirement.Type == RequirementType.VSTOv4)
                 {
-                  requirementMet = !Utilities.IsVSTOv4Installed();
+                  requirementMissing = !Utilities.IsVSTOv4Installed();
                   if (MySQL.Utilities.SysUtils.Win32.Is64BitOS())
                   {
                     requirement.Location = requirement.Location.Replace("_x86", "_x64");
@@ -125,23 +125,23 @@ namespace WexInstaller
                 }
                 else if (requirement.Type == RequirementType.MinExcel2007)
                 {
-                  requirementMet = Utilities.IsExcelInstalled() < Utilities.ExcelVersions.Office2007;
+                  requirementMissing = Utilities.IsExcelInstalled() < Utilities.ExcelVersions.Office2007;
                 }
                 else if (requirement.Type == RequirementType.Python27)
                 {
-                  requirementMet = !Utilities.IsPythonInstalled("2.7");
+                  requirementMissing = !Utilities.IsPythonInstalled("2.7");
                 }
                 else if (requirement.Type == RequirementType.Python32)
                 {
-                  requirementMet = !Utilities.IsPythonInstalled("3.2");
+                  requirementMissing = !Utilities.IsPythonInstalled("3.2");
                 }
                 else if (requirement.Type == RequirementType.Python33)
                 {
-                  requirementMet = !Utilities.IsPythonInstalled("3.3");
+                  requirementMissing = !Utilities.IsPythonInstalled("3.3");
                 }
                 else if (requirement.Type == RequirementType.VisualStudio_9_10_11)
                 {
-                  requirementMet = !Utilities.IsVisualStudioInstalled();
+                  requirementMissing = !Utilities.IsVisualStudioInstalled();
                 }
                 else
                 {
@@ -154,7 +154,7 @@ namespace WexInstaller
                 string fileName = System.IO.Path.Combine(InstallerConfiguration.ProductCachePath, System.IO.Path.GetFileName(requirement.Location));
                 entry.Tag = new RequirementEntry(requirement, product, fileName);
                 entry.SubItems.Add(product.TitleWithVersion);
-                if (requirementMet)
+                if (requirementMissing)
                 {
                   entry.ImageIndex = 0;
                   requirementsList.Items.Add(entry);
@@ -562,11 +562,11 @@ namespace WexInstaller
       public Product Product { get; set; }
       public string LocalFileName { get; set; }
 
-      public RequirementEntry(PackageRequirement requirement, Product product, string tempFile)
+      public RequirementEntry(PackageRequirement requirement, Product product, string localFileName)
       {
         Requirement = requirement;
         Product = product;
-        LocalFileName = tempFile;
+        LocalFileName = localFileName;
       }
     }
     #endregion

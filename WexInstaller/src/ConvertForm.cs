@@ -71,7 +71,7 @@ namespace WexInstaller
         convertLabel.Visible = true;
         convertLabel.Text = String.Format(WexInstaller.Properties.Resources.ConvertingProductMessage, currentTuple.Item1.Name);
         if (currentTuple.Item1.IsServerProduct)
-          UpdateSever(currentTuple.Item1, currentTuple.Item2);
+          UpdateServer(currentTuple.Item1, currentTuple.Item2);
         else
           RemovePhase(currentTuple.Item1);
       }
@@ -100,7 +100,7 @@ namespace WexInstaller
     /// </summary>
     /// <param name="oldProduct">The installed server product.</param>
     /// <param name="newProduct">The server product to convert to.</param>
-    private void UpdateSever(Product oldProduct, Product newProduct)
+    private void UpdateServer(Product oldProduct, Product newProduct)
     {
       this.secondPhase = false;
       this.lastProgressValue = 0;
@@ -123,10 +123,10 @@ namespace WexInstaller
       this.currentStep = ConvertStep.Install;
       // The old controller is initialized before its data folder and service name are read below.
       oldProduct.Controller.Initialize(false);
-      ServerProductConfigurationController ncntrl = (ServerProductConfigurationController)newProduct.Controller;
-      ServerProductConfigurationController ocntrl = (ServerProductConfigurationController)oldProduct.Controller;
-      ncntrl.DataDir = ocntrl.DataDir;
-      ncntrl.ServiceName = ocntrl.ServiceName;
+      ServerProductConfigurationController newController = (ServerProductConfigurationController)newProduct.Controller;
+      ServerProductConfigurationController oldController = (ServerProductConfigurationController)oldProduct.Controller;
+      newController.DataDir = oldController.DataDir;
+      newController.ServiceName = oldController.ServiceName;
       // Remember that the packages was initialized when we did PostInitialize() so the
       // first package is the main server package.  Add it to the new product.
       newProduct.Packages.Add(oldProduct.Packages[0]);

@@ -187,8 +187,8 @@ namespace WexInstaller
       ProductCatalog catalog = null;
 
       CatalogState state;
-      bool allProducts = (catalogList.SelectedIndex == catalogList.Items.Count - 1);
-      bool installedItems = (catalogList.SelectedIndex == catalogList.Items.Count - 2);
+      bool installedItems = (catalogList.SelectedIndex == catalogList.Items.Count - 1);
+      bool allProducts = (catalogList.SelectedIndex == catalogList.Items.Count - 2);
       CatalogArchitecture architecture;
       switch (architectureCombobox.SelectedIndex)
       {
@@ -205,7 +205,7 @@ namespace WexInstaller
 
       state = catalogList.Items[catalogList.SelectedIndex] as CatalogState;
       catalog = state.catalog;
-      FillFeatureTree(architecture, installedItems, allProducts, catalog);
+      FillFeatureTree(architecture, allProducts, installedItems, catalog);
       // Selecting the first node keeps featureBox in step with the tree. An empty tree clears it.
       if (featureTree.Nodes.Count > 0)
       {

@@ -190,7 +190,7 @@ namespace WexInstaller
     {
       Debug.Assert(currentType != null);
       // If type is "Custom", no selections were changed yet.
-      if (currentType.Flag != 128)
+      if (!currentType.IsCustom)
       {
         // Includes is evaluated against the default catalog, so it becomes active before proposals
         // change.
@@ -242,13 +242,13 @@ namespace WexInstaller
     private void DoSanityChecks()
     {
       bool dataPathVisible = dataPathEdit.Visible;
-      bool pathIsValid = false;
+      bool pathExists = false;
       bool pathIsFullyQualified = false;
 
       string installationPath = installPathEdit.Text.Trim();
       try
       {
-        pathIsValid = Directory.Exists(installationPath);
+        pathExists = Directory.Exists(installationPath);
         // Requires a drive-letter path such as "C:\x" where paths have drive letters. A rooted path
         // without one, like "\x" or a UNC path, fails there. A lone "\" makes the index throw, which
         // the catch turns into a blocked Next.
@@ -258,15 +258,15 @@ namespace WexInstaller
         {
           // Check the data directory only if it is visible.
           string dataPath = dataPathEdit.Text.Trim();
-          pathIsValid = Directory.Exists(dataPath);
+          pathExists = Directory.Exists(dataPath);
           pathIsFullyQualified = Path.IsPathRooted(dataPath);
           // The data path can only lower nextOk. The installation path's result stands otherwise.
           if (!pathIsFullyQualified)
             nextOk = false;
 
           // Data path problems are just a warning.
-          dataPathWarningLabel.Visible = pathIsValid || !pathIsFullyQualified;
-          dataPathWarningSign.Visible = pathIsValid || !pathIsFullyQualified;
+          dataPathWarningLabel.Visible = pathExists || !pathIsFullyQualified;
+          dataPathWarningSign.Visible = pathExists || !pathIsFullyQualified;
           if (!pathIsFullyQualified)
           {
             dataPathWarningLabel.Text = Properties.Resources.DataPathInvalidError;
@@ -291,7 +291,7 @@ namespace WexInstaller
     {
       RadioButton button = sender as RadioButton;
       currentType = button.Tag as SetupType;
-      bool isCustom = currentType.Flag == 128;
+      bool isCustom = currentType.IsCustom;
 
       // If type is "Custom", no selections were changed yet.
       if (!isCustom)

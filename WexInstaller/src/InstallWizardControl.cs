@@ -138,8 +138,8 @@ namespace WexInstaller {
       InitializeSidebarControl();
     }
 
-    public void ShowFeatureSelection(bool really) {
-      if (really) {
+    public void ShowFeatureSelection(bool show) {
+      if (show) {
         if (!wizardPages.TabPages.Contains(featuresTab)) {
           // Goes right after the current page, so it is the next page reached.
           wizardPages.TabPages.Insert(wizardPages.SelectedIndex + 1, featuresTab);
@@ -148,7 +148,7 @@ namespace WexInstaller {
       else {
         wizardPages.TabPages.Remove(featuresTab);
       }
-      installWizardSideBarControl1.ShowTab(featuresTab.Text, really);
+      installWizardSideBarControl1.ShowTab(featuresTab.Text, show);
     }
 
     public void ShowWizard() {
@@ -198,10 +198,10 @@ namespace WexInstaller {
       return finalPage;
     }
 
-    private void AddConfigPage(UserControl ip, string tabName) {
+    private void AddConfigPage(UserControl page, string tabName) {
       System.Windows.Forms.TabPage p = new TabPage(tabName);
-      p.Controls.Add(ip);
-      ip.Dock = System.Windows.Forms.DockStyle.Fill;
+      p.Controls.Add(page);
+      page.Dock = System.Windows.Forms.DockStyle.Fill;
       p.Hide();
       wizardPages.TabPages.Add(p);
     }
@@ -239,13 +239,13 @@ namespace WexInstaller {
     }
 
     /// <summary>
-    /// newPage is an offset (-1, 0 or 1). With 7 tabs, Next on index 6 gives 7, which is &gt;= 7,
+    /// offset is -1, 0 or 1. With 7 tabs, Next on index 6 gives 7, which is &gt;= 7,
     /// so the form closes. Going below 0 hands control back to the main form.
     /// </summary>
-    private void UpdateWizardPage(int newPage) {
+    private void UpdateWizardPage(int offset) {
       int pageNo = wizardPages.SelectedIndex;
 
-      pageNo += newPage;
+      pageNo += offset;
       WorkDone = (pageNo >= wizardPages.TabCount);
       if (WorkDone) {
         (this.ParentForm as MainForm).Close();

@@ -27,13 +27,13 @@ namespace WexInstaller
             Logger.LogInformation("Serializing installer information.");
 
             // save the xml file
-            string sqlConfigPath = Path.Combine(InstallerConfiguration.HomeDir, @"Logs\product-info.xml");
+            string productInfoPath = Path.Combine(InstallerConfiguration.HomeDir, @"Logs\product-info.xml");
             try
             {
                 XmlSerializer writer = new XmlSerializer(typeof(InstallerInfo));
                 // The writer is closed before the file is read back, so the posted body is exactly
                 // the saved file.
-                using (TextWriter textWriter = new StreamWriter(sqlConfigPath))
+                using (TextWriter textWriter = new StreamWriter(productInfoPath))
                     writer.Serialize(textWriter, singleton);
 
                 if (doSend)
@@ -41,7 +41,7 @@ namespace WexInstaller
                     Logger.LogInformation("Sending installer information.");
 
                     // send it to server side
-                    StreamReader reader = new StreamReader(sqlConfigPath);
+                    StreamReader reader = new StreamReader(productInfoPath);
                     string content = reader.ReadToEnd();
                     reader.Close();
 
@@ -677,7 +677,7 @@ namespace WexInstaller
         }
 
         [XmlAttribute("max-clock-speed")]
-        public uint MacClockSpeed
+        public uint MaxClockSpeed
         {
             get { return maxClockSpeed; }
             set { }

@@ -29,13 +29,13 @@ namespace WexInstaller
         }
 
         /// <summary>
-        /// newPage is a step (+1 or -1), not an index. Stepping past the last page closes the main
+        /// offset is +1 or -1, not an index. Stepping past the last page closes the main
         /// form, and stepping before the first one goes back.
         /// </summary>
-        private void UpdateWizardPage(int newPage)
+        private void UpdateWizardPage(int offset)
         {
           int currentpage = wizardPages.SelectedIndex;
-          currentpage += newPage;
+          currentpage += offset;
 
           WorkDone = currentpage >= wizardPages.TabCount;
           if (WorkDone)

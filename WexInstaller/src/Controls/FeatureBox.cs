@@ -152,17 +152,17 @@ namespace WexInstaller.Controls
     {
       List<Product> products = new List<Product>();
       bool allowX64 = FeatureTree.Architecture == CatalogArchitecture.Any;
-      PackageArchitecture cat;
+      PackageArchitecture architecture;
       switch (FeatureTree.Architecture)
       {
         case CatalogArchitecture.X86:
-          cat = PackageArchitecture.X86;
+          architecture = PackageArchitecture.X86;
           break;
         case CatalogArchitecture.X64:
-          cat = PackageArchitecture.X64;
+          architecture = PackageArchitecture.X64;
           break;
         default:
-          cat = PackageArchitecture.Any;
+          architecture = PackageArchitecture.Any;
           break;
       }
 
@@ -176,7 +176,7 @@ namespace WexInstaller.Controls
         {
           // AnyCPU products pass any architecture filter.
           bool filterNotNeeded = allowX64 || p.Architecture == PackageArchitecture.Any;
-          if (filterNotNeeded || p.Architecture == cat)
+          if (filterNotNeeded || p.Architecture == architecture)
           {
             if (ListAllItems || p.Installed)
             {
@@ -193,17 +193,17 @@ namespace WexInstaller.Controls
       {
 
         List<ProductCatalog> cats = new List<ProductCatalog>();
-        bool is64 = cat == PackageArchitecture.X64;
-        foreach (ProductCatalog category2 in ProductManager.Catalogs)
+        bool is64 = architecture == PackageArchitecture.X64;
+        foreach (ProductCatalog productCatalog in ProductManager.Catalogs)
         {
           // Catalog must be set in this mode. Names compare case-insensitively, so every
           // same-named catalog is considered.
-          if (category2.Name.Equals(Catalog.Name, StringComparison.InvariantCultureIgnoreCase))
+          if (productCatalog.Name.Equals(Catalog.Name, StringComparison.InvariantCultureIgnoreCase))
           {
             // With an AnyCPU tree all same-named catalogs count. Otherwise the catalog's 64-bit
             // requirement must match the tree's architecture.
-            if (allowX64 || category2.Requires64BitArchitecture == is64)
-              cats.Add(category2);
+            if (allowX64 || productCatalog.Requires64BitArchitecture == is64)
+              cats.Add(productCatalog);
           }
         }
         Dictionary<string, Product> uniqueProducts = new Dictionary<string, Product>();
@@ -290,9 +290,9 @@ namespace WexInstaller.Controls
     {
       using (Brush white = new SolidBrush(Color.White))
       using (Brush black = new SolidBrush(Color.Black))
-      using (Brush darkSeagreen = new SolidBrush(Color.LightGray))
+      using (Brush lightGray = new SolidBrush(Color.LightGray))
       {
-        g.FillRectangle(darkSeagreen, 0, 0, Width, HEADER_HEIGHT);
+        g.FillRectangle(lightGray, 0, 0, Width, HEADER_HEIGHT);
       }
 
       if (SelectedObject == null) return;
@@ -510,7 +510,7 @@ namespace WexInstaller.Controls
               pf.ProposedInstalled = parentProduct.GetProductRequirements().Any(r => r.IsPendingManualInstallation) ? false : foundCheckeditem;
             }
           }
-          (pe as Product).ProposedInstalled = parentProduct.GetProductRequirements().Any(r => r.IsPendingManualInstallation) ? false : foundCheckeditem;
+          parentProduct.ProposedInstalled = parentProduct.GetProductRequirements().Any(r => r.IsPendingManualInstallation) ? false : foundCheckeditem;
         }
 
         featureList.Invalidate();
@@ -587,7 +587,7 @@ namespace WexInstaller.Controls
       nodeForToolTip = current;
       if (current != null)
       {
-        // The one-hour backdating at 536 makes this pass for any newly entered node: 3,600,000 −
+        // The one-hour backdating above makes this pass for any newly entered node: 3,600,000 −
         // 10,000 (AutoPopDelay) = 3,590,000 ms, far above the 100 ms ReshowDelay.
         if ((DateTime.Now - lastToolTipSeen).TotalMilliseconds - itemToolTip.AutoPopDelay < itemToolTip.ReshowDelay) return;
 

@@ -347,7 +347,7 @@ namespace WexInstaller.Core
       {
         Rectangle rect = GetItemRect(ProgressBarRow, ItemBoundsPortion.Entire);
         int w = 0;
-        int numofCols = 0;
+        int colWidth = 0;
 
         // w sums the widths of the columns, in collection order, before the one whose DisplayIndex
         // matches. With widths 100 and 150 and column 1, w = 100 and the bar is 146 px wide at
@@ -356,7 +356,7 @@ namespace WexInstaller.Core
         {
           if (col.DisplayIndex == ProgressBarCol)
           {
-            numofCols = col.Width;
+            colWidth = col.Width;
             break;
           }
 
@@ -366,7 +366,7 @@ namespace WexInstaller.Core
         ProgressBar.Height = 17;
         // The bar is hidden while the row's top is within 17 px of the client top.
         ProgressBar.Visible = _showProgressbar && (rect.Top > ProgressBar.Height);
-        ProgressBar.Width = numofCols - 4;
+        ProgressBar.Width = colWidth - 4;
         ProgressBar.Location = new Point(rect.Left + w + 2, rect.Top + (rect.Height - ProgressBar.Height) / 2);
       }
     }
