@@ -166,18 +166,16 @@ namespace WexInstaller
         configuringItem.SubItems[2].Text = GetProductStateString((configuringItem.Tag as Product).Controller.CurrentState);
         if (e.Type == ConfigurationEventType.Failed)
         {
-          int i = productList.Items.IndexOf(configuringItem);
           configuringItem.StateImageIndex = 2;
           lastError.ForeColor = Color.Red;
           lastError.Text = string.Format("Last Error: {0}", e.Details);
           ProductManager.ConfigurationErrors.Add(e.Details);
           SetLineColor(configuringItem, Color.Red);
           // The retry handler finds this cell by the TryAgainLink text it contains.
-          configuringItem.SubItems[3].Text = string.Format("{0}{1}{0}", (char)31, Properties.Resources.TryAgainLink);
+          configuringItem.SubItems[3].Text = string.Format("{0}{1}{0}", ListViewWex.LinkMarker, Properties.Resources.TryAgainLink);
         }
         else if (e.Type == ConfigurationEventType.Warning)
         {
-          int i = productList.Items.IndexOf(configuringItem);
           configuringItem.StateImageIndex = 3;
           lastError.ForeColor = Color.Gold;
           lastError.Text = String.Format("Last Warning: {0}", e.Details);

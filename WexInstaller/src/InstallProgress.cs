@@ -272,11 +272,11 @@ namespace WexInstaller
 				this.leftToInstall--;
 
 				item.SubItems[4].Text = e.Error.Message;
-				item.SubItems[3].Text = '\u001F' + WexInstaller.Properties.Resources.TryAgainLink + '\u001F';
+				item.SubItems[3].Text = ListViewWex.LinkMarker + WexInstaller.Properties.Resources.TryAgainLink + ListViewWex.LinkMarker;
 			}
 			else
 			{
-				item.StateImageIndex = -1;
+				item.StateImageIndex = (int)InstallProgressState.None;
 				item.SubItems[3].Text = string.Empty;
 			}
 

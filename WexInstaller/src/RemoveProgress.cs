@@ -38,7 +38,7 @@ namespace WexInstaller
     private void ProductRemovalCompleted(object sender, ProductMSIActionCompletedEventArgs pe)
     {
       Product prod = sender as Product;
-      string msg = pe.ExitCode == 0 ? Properties.Resources.RemovalSucceededText : Properties.Resources.RemovalFailedText;
+      string msg = pe.ExitCode == (int)MSIEnumError.Success ? Properties.Resources.RemovalSucceededText : Properties.Resources.RemovalFailedText;
       detailedLog.AppendText(string.Format(msg, prod.Title, Environment.NewLine));
       // An exit code of 0 counts as success. The next product is queued with BeginInvoke instead
       // of being started inside this completion handler.

@@ -187,7 +187,7 @@ namespace WexInstaller
         else
         {
           executed = true;
-          NextButton.Text = Resources.NextButtonDefaultText; ;
+          NextButton.Text = Resources.NextButtonDefaultText;
         }
         nextOk = true;
         SignalChange();
@@ -203,7 +203,7 @@ namespace WexInstaller
         if (skipUpdates.Checked)
         {
           executed = true;
-          NextButton.Text = Resources.NextButtonDefaultText; ;
+          NextButton.Text = Resources.NextButtonDefaultText;
         }
         else
         {
@@ -388,7 +388,7 @@ namespace WexInstaller
       {
         executed = false;
         NextButton.Text = Resources.NextButtonExecuteText;
-        nextOk = nextOk = productList.Items.Count > 0;
+        nextOk = productList.Items.Count > 0;
       }
       else
       {
